@@ -1,0 +1,9 @@
+using PortretFoundation;
+using PortretDatabaseStructure;
+
+namespace PortretOracleLibrary
+{
+    public partial class POracleDatabaseCreator : PDataSourceCreator
+    {
+    }
+}
