@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using PortretFirebirdLibrary;
-using Aux;
+using WinFormsAux;
 using FdbManager.Properties;
 
 namespace FdbManager

@@ -428,7 +428,7 @@ namespace FdbManager
                 {
                     switch (message.MessageType)
                     {
-                        case PMessageType.Append:
+                        case PMessageType.Information:
                             processView.AppendProcessText(message.Text);
                             break;
                         case PMessageType.Action:

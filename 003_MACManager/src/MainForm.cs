@@ -275,7 +275,7 @@ namespace MACManager
                     connectingAsOwnerView.Visible = false;
                     // Without the DBMS_RLS grant, the system-user step comes before action
                     // selection. Otherwise that step is skipped.
-                    if( macManager.MACState == MACState.DBMSRLSIsNotGranted ) // if DBMS_RLS isn't granted
+                    if( macManager.MACState == MACState.DBMS_RLS_Off ) // if DBMS_RLS isn't granted
                     {
                         connectingAsSysView.Visible = true;
                     }

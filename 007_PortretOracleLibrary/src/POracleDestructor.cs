@@ -3,10 +3,13 @@ using PortretFoundation;
 namespace PortretOracleLibrary
    {
    /// <summary>
-   /// Adds nothing to PDataSourceDestructor; it exists so Oracle sources have their own destructor
-   /// type.
+   /// Destroying an Oracle source is not supported.
    /// </summary>
    public class POracleDestructor : PDataSourceDestructor
       {
+      public void DestructDataSource()
+         {
+         throw new System.NotSupportedException();
+         }
       }
    }

@@ -86,7 +86,7 @@ namespace PortretXmlLibrary
             foreach (XmlElement dictElement in dictElements)
             {
                 PDictionary dictionary = new PDictionary(dictElement.Attributes["name"].Value,
-                                                         PDictionaryType.Text);
+                                                         PDictionaryType.Simple);
 
                 if (databaseStructure.Dictionaries.Add(dictionary))
                 {
@@ -732,7 +732,7 @@ namespace PortretXmlLibrary
                     {
                         // Inline dictionaries are named "<object>.<attribute>". For example,
                         // attribute "City" on object "Client" gives "Client.City".
-                        dictionary = new PDictionary(objectName + "." + name, PDictionaryType.Text);
+                        dictionary = new PDictionary(objectName + "." + name, PDictionaryType.Simple);
 
                         PXmlDatabaseStructureBuilder.BuildDictItems(dictItemElement, dictionary.RootDictItem);
 

@@ -1,11 +1,16 @@
+using PortretDatabaseStructure;
 using PortretFoundation;
 
 namespace PortretXmlLibrary
 {
     /// <summary>
-    /// Declares no members of its own; everything it offers comes from PDataSourceCreator.
+    /// Creating an XML source is not supported.
     /// </summary>
     public class PXmlQueryCreator : PDataSourceCreator
     {
+        public void CreateDataSource(PDatabaseStructure databaseStructure)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

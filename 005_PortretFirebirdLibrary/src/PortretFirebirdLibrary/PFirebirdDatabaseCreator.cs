@@ -1136,16 +1136,16 @@ namespace PortretFirebirdLibrary
                 {
                     switch (preformat)
                     {
-                        case Preformat.PLeftTrim:
+                        case Preformat.LTrim:
                             preformatStr = "trim(leading from " + preformatStr + ")";
                             break;
-                        case Preformat.PRightTrim:
+                        case Preformat.RTrim:
                             preformatStr = "trim(trailing from " + preformatStr + ")";
                             break;
-                        case Preformat.PUppercase:
+                        case Preformat.Upper:
                             preformatStr = "upper(" + preformatStr + ")";
                             break;
-                        case Preformat.PLowercase:
+                        case Preformat.Lower:
                             preformatStr = "lower(" + preformatStr + ")";
                             break;
                         default:

@@ -8,9 +8,18 @@ using PortretFoundation;
 namespace PortretFirebirdLibrary
 {
     /// <summary>
-    /// No members are declared here; all behavior comes from the base class.
+    /// Reading the structure of an FDB file is not supported; even construction throws.
     /// </summary>
     public class PFirebirdDatabaseStructureBuilder : PDatabaseStructureBuilder
     {
+        public PFirebirdDatabaseStructureBuilder(string databaseFilePath)
+        {
+            throw new System.NotSupportedException();
+        }
+
+        public PDatabaseStructure BuildDatabaseStructure()
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

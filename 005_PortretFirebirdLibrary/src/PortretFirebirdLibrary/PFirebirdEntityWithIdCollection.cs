@@ -1,0 +1,46 @@
+using System;
+using System.Collections.Generic;
+
+namespace PortretFirebirdLibrary
+{
+    /// <summary>
+    /// A list-backed collection that keeps entities unique by both Id and Name. Lookups are linear
+    /// and case-sensitive.
+    /// </summary>
+    class PFirebirdEntityWithIdCollection<PFirebirdType> where PFirebirdType : PFirebirdEntityWithId
+    {
+        private readonly List<PFirebirdType> fbEntityList;
+
+        public PFirebirdEntityWithIdCollection()
+        {
+            fbEntityList = new List<PFirebirdType>();
+        }
+
+        public Boolean Add(PFirebirdType fbEntity)
+        {
+            // If either the id or the name is already present, the existing entry is kept and
+            // false is returned.
+            Boolean res = Contains(fbEntity);
+
+            if (!res)
+                fbEntityList.Add(fbEntity);
+
+            return !res;
+        }
+
+        public PFirebirdType GetFbEntityById(Int32 fbEntityId)
+        {
+            return fbEntityList.Find(fbEntity => fbEntity.Id == fbEntityId);
+        }
+
+        public PFirebirdType GetFbEntityByName(String entityName)
+        {
+            return fbEntityList.Find(fbEntity => fbEntity.Name.Equals(entityName));
+        }
+
+        public Boolean Contains(PFirebirdType fbEntity)
+        {
+            return ((GetFbEntityById(fbEntity.Id) != null) || (null != GetFbEntityByName(fbEntity.Name)));
+        }
+    }
+}

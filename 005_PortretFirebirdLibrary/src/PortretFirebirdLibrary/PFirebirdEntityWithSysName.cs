@@ -1,0 +1,23 @@
+using System;
+
+namespace PortretFirebirdLibrary
+{
+    /// <summary>
+    /// Adds SysName, the database identifier used in SQL and lookups; also required non-empty.
+    /// </summary>
+    abstract class PFirebirdEntityWithSysName : PFirebirdNamedEntity
+    {
+        public readonly String SysName;
+
+        public PFirebirdEntityWithSysName(String name, String sysName)
+            : base(name)
+        {
+            if (null == sysName)
+                throw new ArgumentNullException("Parameter name: sysName");
+            if (0 == sysName.Length)
+                throw new ArgumentException("Parameter name: sysName");
+
+            this.SysName = sysName;
+        }
+    }
+}
