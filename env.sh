@@ -1,2 +1,8 @@
 # Environment for the programs and the tests; source it from the repository root: . ./env.sh
 export MONO_IOMAP=all
+# Russian ANSI code page as Encoding.Default (FdbConvert needs 1251): the locale .ci/setup builds.
+export LANG=ru_RU.windows-1251
+# FirebirdClient's Embedded mode loads libfbembed.so, the link .ci/setup makes to libfbclient.so.2.
+export LD_LIBRARY_PATH=/usr/local/lib/fbembed${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}
+# The dotnet CLI would follow LANG into Russian; .ci/run reads its English summary line.
+export DOTNET_CLI_UI_LANGUAGE=en
