@@ -64,6 +64,20 @@ namespace FdbManager
             }
         }
 
+        /// <summary>
+        /// A step change hides the button that has the focus without moving the focus, and that
+        /// button then takes Enter before KeyDown sees it; Enter goes to MainForm_KeyDown instead.
+        /// </summary>
+        protected override bool ProcessDialogKey(Keys keyData)
+        {
+            if (Keys.Return == keyData && ActiveControl != null && !ActiveControl.Visible)
+            {
+                MainForm_KeyDown(this, new KeyEventArgs(keyData));
+                return true;
+            }
+            return base.ProcessDialogKey(keyData);
+        }
+
         private void ExitButton_Click(object sender, EventArgs e)
         {
             Close();
