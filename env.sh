@@ -6,3 +6,5 @@ export LANG=ru_RU.windows-1251
 export LD_LIBRARY_PATH=/usr/local/lib/fbembed${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}
 # The dotnet CLI would follow LANG into Russian; .ci/run reads its English summary line.
 export DOTNET_CLI_UI_LANGUAGE=en
+# MACManager's GrantDBMSRLS runs sqlplus: the stand-in in stubs/ comes first on PATH.
+export PATH="$(cd "$(dirname "${BASH_SOURCE:-$0}")" && pwd)/stubs:$PATH"

@@ -34,8 +34,12 @@ namespace MACManager
                     {
                         macl = 100;
                     }
-                    // The third column is not read back, so every entry carries a count of 0.
-                    int maxGetDataCount = 0;
+                    int maxGetDataCount;
+                    // An empty or non-numeric cell is read back as 0, no row limit.
+                    if (!int.TryParse((string)row.Cells["maxGetDataCountColumn"].Value, out maxGetDataCount))
+                    {
+                        maxGetDataCount = 0;
+                    }
 
                     usersMAC.Add(new UserInfo(user, macl, maxGetDataCount));
                 }
