@@ -45,6 +45,8 @@ namespace Audit2
         {
             get
             {
+                // Commits the box ticked last, still being edited when Enter runs Done from the grid.
+                auditDataGridView.EndEdit();
                 AuditDatabaseSettings adbSettings = new AuditDatabaseSettings();
 
                 string objectName;
