@@ -8,3 +8,7 @@ export LD_LIBRARY_PATH=/usr/local/lib/fbembed${LD_LIBRARY_PATH:+:$LD_LIBRARY_PAT
 export DOTNET_CLI_UI_LANGUAGE=en
 # MACManager's GrantDBMSRLS runs sqlplus: the stand-in in stubs/ comes first on PATH.
 export PATH="$(cd "$(dirname "${BASH_SOURCE:-$0}")" && pwd)/stubs:$PATH"
+# Mono's default (preemptive) thread suspension interrupts system calls with signals and can leave
+# errno at EINTR; Firebird 3.0.11's embedded engine then loops forever opening its shared memory
+# files (seen on detach after an import). Cooperative suspension sends no such signals.
+export MONO_THREADS_SUSPEND=coop

@@ -1,0 +1,9 @@
+#!/bin/sh
+# Stand-in for the outside library OracleBaseStructureSaver.dll: builds it from C over libpq
+# (Debian's libpq-dev) into bin/libOracleBaseStructureSaver.so, which 007's project copies to
+# its output with the dllmap (PortretOracleLibrary.dll.config) that points Mono at it.
+set -e
+cd "$(dirname "$0")"
+mkdir -p bin
+cc -shared -fPIC -O2 -Wall -I"$(pg_config --includedir)" -o bin/libOracleBaseStructureSaver.so \
+    OracleBaseStructureSaver.c -lpq

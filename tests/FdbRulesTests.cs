@@ -1,0 +1,95 @@
+using System;
+using PortretDatabaseStructure;
+using PortretFirebirdLibrary;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+    /// <summary>The conversions behind the wizard's page size and charset lists.</summary>
+    public class FdbConvertTests
+    {
+        [Fact]
+        public void PageSizeTextRoundTrips()
+        {
+            FdbPageSize pageSize = FdbConvert.StringToFdbPageSize("4096");
+
+            Assert.Equal(FdbPageSize.PageSize4096, pageSize);
+            Assert.Equal(4096, FdbConvert.FdbPageSizeToInt32(pageSize));
+            Assert.Equal("4096", FdbConvert.FdbPageSizeToString(pageSize));
+        }
+
+        [Fact]
+        public void PageSizeTextThatIsNotANumberIsRefused()
+        {
+            Assert.Throws<ArgumentException>(() => FdbConvert.StringToFdbPageSize("4K"));
+        }
+
+        [Fact]
+        public void NumberThatIsNotAPageSizeIsRefused()
+        {
+            Assert.Throws<ArgumentException>(() => FdbConvert.Int32ToFdbPageSize(3000));
+        }
+
+        [Fact]
+        public void UndefinedPageSizeValueIsRefused()
+        {
+            Assert.Throws<ArgumentException>(() => FdbConvert.FdbPageSizeToInt32((FdbPageSize)99));
+        }
+
+        [Fact]
+        public void CharsetTextRoundTrips()
+        {
+            Assert.Equal("UTF8", FdbConvert.FdbCharsetToString(FdbConvert.StringToFdbCharset("UTF8")));
+        }
+
+        [Fact]
+        public void CharsetTextIsCaseSensitive()
+        {
+            Assert.Throws<ArgumentException>(() => FdbConvert.StringToFdbCharset("win1251"));
+        }
+
+        [Fact]
+        public void DefaultCodePageOfTheWindows1251LocaleIsWin1251()
+        {
+            // Needs LANG=ru_RU.windows-1251 from env.sh, as every FDB connection does.
+            Assert.Equal("WIN1251", FdbConvert.GetDefaultCodePageString());
+        }
+    }
+
+    /// <summary>The structure model's rules that creating an FDB file rests on.</summary>
+    public class DatabaseStructureTests
+    {
+        [Fact]
+        public void CollectionRefusesASecondEntityWithTheSameName()
+        {
+            PNamedEntityCollection<PObject> objects = new PNamedEntityCollection<PObject>();
+            PObject first = new PObject("Сотрудник");
+
+            Assert.True(objects.Add(first));
+            Assert.False(objects.Add(new PObject("Сотрудник")));
+            Assert.Equal(1, objects.Count);
+            Assert.Same(first, objects.GetEntity("Сотрудник"));
+        }
+
+        [Fact]
+        public void DefaultFormKnowsItsObject()
+        {
+            PDatabaseStructure structure = new PDatabaseStructure();
+            PObject obj = new PObject("Сотрудник");
+            structure.Objects.Add(obj);
+            obj.Forms.Add(new PForm("Карточка", "<Form />"));
+
+            Assert.False(structure.SetDefaultForm("Сотрудник", "Нет такой"));
+            Assert.True(structure.SetDefaultForm("Сотрудник", "Карточка"));
+            Assert.Same(obj, structure.DefaultForm.Object);
+        }
+
+        [Fact]
+        public void LinkOfAnObjectToItselfIsRefused()
+        {
+            PObject obj = new PObject("Сотрудник");
+
+            Assert.Throws<ArgumentException>(() => new PLink("Руководитель", obj, obj, false));
+        }
+    }
+}
