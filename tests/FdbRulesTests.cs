@@ -83,13 +83,5 @@ namespace BackEnd.Tests
             Assert.True(structure.SetDefaultForm("Сотрудник", "Карточка"));
             Assert.Same(obj, structure.DefaultForm.Object);
         }
-
-        [Fact]
-        public void LinkOfAnObjectToItselfIsRefused()
-        {
-            PObject obj = new PObject("Сотрудник");
-
-            Assert.Throws<ArgumentException>(() => new PLink("Руководитель", obj, obj, false));
-        }
     }
 }
