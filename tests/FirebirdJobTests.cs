@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using FirebirdSql.Data.FirebirdClient;
@@ -17,23 +16,13 @@ namespace BackEnd.Tests
     /// PDataSourceMTProxy over PFirebirdProxy, with PXmlProxy as the source. The files are then
     /// read with FirebirdClient directly. One class, so the jobs never run at the same time.
     /// </summary>
-    public class FirebirdJobTests : IDisposable
+    public class FirebirdJobTests : FdbFileTest
     {
         private static readonly string SampleXml =
             Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "sample.xml");
 
-        private readonly string dir = Path.Combine(Path.GetTempPath(), "fdbjobs-" + Guid.NewGuid().ToString("N"));
-        private readonly string fdb;
-
-        public FirebirdJobTests()
+        public FirebirdJobTests() : base("base.fdb")
         {
-            Directory.CreateDirectory(dir);
-            fdb = Path.Combine(dir, "base.fdb");
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(dir, true);
         }
 
         [Fact]
@@ -155,50 +144,15 @@ namespace BackEnd.Tests
             Assert.IsType<FbException>(proxy.ActiveObject.Error);
         }
 
-        private PDataSourceMTProxy<PFirebirdProxy> FirebirdProxy()
-        {
-            // The wizard's defaults: page size 8192, WIN1251.
-            return new PDataSourceMTProxy<PFirebirdProxy>(new PFirebirdProxy(fdb,
-                new FdbCreationParams(FdbPageSize.PageSize8192, FdbCharset.WIN1251)));
-        }
-
         private IMainActiveObject<PMessage> Create(string xml, bool importData)
         {
-            PDataSourceMTProxy<PFirebirdProxy> proxy = FirebirdProxy();
-            Assert.True(proxy.BeginCreate(new PXmlProxy(xml), importData));
-            proxy.ActiveObject.WaitCompletion();
-            return proxy.ActiveObject;
-        }
-
-        private static void Drain(IMainActiveObject<PMessage> job, List<PMessage> messages)
-        {
-            for (PMessage m = job.GetNextMessage(); m != null; m = job.GetNextMessage())
-                messages.Add(m);
-        }
-
-        /// <summary>The log lines (Information messages) the wizard appends, in order.</summary>
-        private static string[] Information(IMainActiveObject<PMessage> job)
-        {
-            List<PMessage> messages = new List<PMessage>();
-            Drain(job, messages);
-            return messages.Where(m => m.MessageType == PMessageType.Information).Select(m => m.Text).ToArray();
+            return Create(new PXmlProxy(xml), importData);
         }
 
         private string[] UniqueIndexStates()
         {
             return Query("select trim(RDB$INDEX_NAME), coalesce(RDB$INDEX_INACTIVE, 0) from RDB$INDICES " +
                 "where RDB$INDEX_NAME starting with 'UNIQ' order by RDB$INDEX_NAME");
-        }
-
-        private FbConnection Open()
-        {
-            FbConnection connection = new FbConnection(new FbConnectionStringBuilder
-            {
-                Database = fdb, ServerType = FbServerType.Embedded, Charset = "WIN1251",
-                UserID = "SYSDBA", Password = "masterkey", Pooling = false
-            }.ConnectionString);
-            connection.Open();
-            return connection;
         }
 
         private void Execute(params string[] statements)
@@ -214,30 +168,6 @@ namespace BackEnd.Tests
                     }
                 }
             }
-        }
-
-        /// <summary>Rows as "value|value|...": dates as yyyy-MM-dd, numbers invariant, NULL as null.</summary>
-        private string[] Query(string sql)
-        {
-            List<string> rows = new List<string>();
-            using (FbConnection connection = Open())
-            using (FbTransaction transaction = connection.BeginTransaction())
-            using (FbDataReader reader = new FbCommand(sql, connection, transaction).ExecuteReader())
-            {
-                while (reader.Read())
-                {
-                    string[] values = new string[reader.FieldCount];
-                    for (int i = 0; i < values.Length; i++)
-                    {
-                        object value = reader.GetValue(i);
-                        values[i] = value is DBNull ? "null"
-                            : value is DateTime ? ((DateTime)value).ToString("yyyy-MM-dd")
-                            : Convert.ToString(value, CultureInfo.InvariantCulture);
-                    }
-                    rows.Add(string.Join("|", values));
-                }
-            }
-            return rows.ToArray();
         }
     }
 

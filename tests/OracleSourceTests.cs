@@ -18,22 +18,12 @@ namespace BackEnd.Tests
     /// owner's schema as MainForm creates it, a PDataSourceMTProxy over PFirebirdProxy with
     /// POracleProxy as the source.
     /// </summary>
-    public class OracleSourceTests : IDisposable
+    public class OracleSourceTests : FdbFileTest
     {
         private const string DataSource = "127.0.0.1:5432/orcl";
 
-        private readonly string dir = Path.Combine(Path.GetTempPath(), "oracle-fdb-" + Guid.NewGuid().ToString("N"));
-        private readonly string fdb;
-
-        public OracleSourceTests()
+        public OracleSourceTests() : base("portret.fdb")
         {
-            Directory.CreateDirectory(dir);
-            fdb = Path.Combine(dir, "portret.fdb");
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(dir, true);
         }
 
         [Fact]
@@ -107,52 +97,7 @@ namespace BackEnd.Tests
 
         private IMainActiveObject<PMessage> Create(string password)
         {
-            PDataSourceMTProxy<PFirebirdProxy> proxy = new PDataSourceMTProxy<PFirebirdProxy>(new PFirebirdProxy(fdb,
-                new FdbCreationParams(FdbPageSize.PageSize8192, FdbCharset.WIN1251)));
-            Assert.True(proxy.BeginCreate(new POracleProxy(new OracleConnectionParams("PORTRET", password, DataSource)), true));
-            proxy.ActiveObject.WaitCompletion();
-            return proxy.ActiveObject;
-        }
-
-        private static string[] Information(IMainActiveObject<PMessage> job)
-        {
-            List<string> lines = new List<string>();
-            for (PMessage m = job.GetNextMessage(); m != null; m = job.GetNextMessage())
-                if (m.MessageType == PMessageType.Information)
-                    lines.Add(m.Text);
-            return lines.ToArray();
-        }
-
-        /// <summary>Rows as "value|value|...": binary values in hex, dates as yyyy-MM-dd, NULL as null.</summary>
-        private static string Row(object[] values)
-        {
-            return string.Join("|", values.Select(v => v is DBNull ? "null" : v is byte[] ? BitConverter.ToString((byte[])v)
-                : v is DateTime ? ((DateTime)v).ToString("yyyy-MM-dd") : v is TimeSpan ? ((TimeSpan)v).ToString()
-                : Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture)));
-        }
-
-        private string[] Query(string sql)
-        {
-            List<string> rows = new List<string>();
-            using (FbConnection connection = new FbConnection(new FbConnectionStringBuilder
-            {
-                Database = fdb, ServerType = FbServerType.Embedded, Charset = "WIN1251",
-                UserID = "SYSDBA", Password = "masterkey", Pooling = false
-            }.ConnectionString))
-            {
-                connection.Open();
-                using (FbTransaction transaction = connection.BeginTransaction())
-                using (FbDataReader reader = new FbCommand(sql, connection, transaction).ExecuteReader())
-                {
-                    while (reader.Read())
-                    {
-                        object[] values = new object[reader.FieldCount];
-                        reader.GetValues(values);
-                        rows.Add(Row(values));
-                    }
-                }
-            }
-            return rows.ToArray();
+            return Create(new POracleProxy(new OracleConnectionParams("PORTRET", password, DataSource)), true);
         }
 
         /// <summary>One row of the stand-in's sample owner schema.</summary>
