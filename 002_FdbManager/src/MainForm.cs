@@ -338,6 +338,7 @@ namespace FdbManager
                 else
                 {
                     resultView.SetResultText(Properties.Resources.UpdatingDatabaseSuccess);
+                    resultView.SetRepeatButtonVisibleState(false);
 
                     // Go to the next
                     selectFdbFileView.Visible = false;
@@ -397,6 +398,7 @@ namespace FdbManager
                 }
                 else
                 {
+                    resultView.SetRepeatButtonVisibleState(false);
                     processView.AppendProcessText(String.Empty);
                     // Values are read from firebirdParamsView, which stays hidden and unchanged
                     // while the process runs.
