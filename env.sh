@@ -1,5 +1,4 @@
 # Environment for the programs and the tests; source it from the repository root: . ./env.sh
-export MONO_IOMAP=all
 # Russian ANSI code page as Encoding.Default (FdbConvert needs 1251): the locale .ci/setup builds.
 export LANG=ru_RU.windows-1251
 # FirebirdClient's Embedded mode loads libfbembed.so, the link .ci/setup makes to libfbclient.so.2.

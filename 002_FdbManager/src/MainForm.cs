@@ -432,8 +432,8 @@ namespace FdbManager
         }
 
         /// <summary>
-        /// Reads messages until GetNextMessage returns null. Only Append and Action types are
-        /// expected; any other type throws inside the timer tick.
+        /// Reads messages until GetNextMessage returns null. Only Information and Action types
+        /// are expected; any other type throws inside the timer tick.
         /// </summary>
         private void ProcessMessages(IMainActiveObject<PMessage> activeObject)
         {

@@ -212,10 +212,6 @@ namespace MACManager
             }
         }
 
-        #endregion
-
-        #region ExitButton_Click handler
-        
         /// <summary>
         /// A step change hides the button that has the focus without moving the focus, and that
         /// button then takes Enter before KeyDown sees it; Enter goes to MainForm_KeyDown instead.
@@ -230,6 +226,10 @@ namespace MACManager
             return base.ProcessDialogKey( keyData );
         }
 
+        #endregion
+
+        #region ExitButton_Click handler
+        
         private void ExitButton_Click( object sender, System.EventArgs e )
         {
             Close();

@@ -1,7 +1,7 @@
 #!/bin/sh
 # Stand-in for the outside library OracleBaseStructureSaver.dll: builds it from C over libpq
-# (Debian's libpq-dev) into bin/libOracleBaseStructureSaver.so, which 007's project copies to
-# its output with the dllmap (PortretOracleLibrary.dll.config) that points Mono at it.
+# (Debian's libpq-dev) into bin/libOracleBaseStructureSaver.so, which 007's project copies
+# beside PortretOracleLibrary.dll, where Mono probes for it.
 set -e
 cd "$(dirname "$0")"
 mkdir -p bin

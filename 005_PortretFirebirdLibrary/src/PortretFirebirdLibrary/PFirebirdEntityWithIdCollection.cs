@@ -20,7 +20,7 @@ namespace PortretFirebirdLibrary
         {
             // If either the id or the name is already present, the existing entry is kept and
             // false is returned.
-            Boolean res = Contains(fbEntity);
+            Boolean res = fbEntityList.Exists(entity => entity.Id == fbEntity.Id || entity.Name.Equals(fbEntity.Name));
 
             if (!res)
                 fbEntityList.Add(fbEntity);
@@ -28,19 +28,9 @@ namespace PortretFirebirdLibrary
             return !res;
         }
 
-        public PFirebirdType GetFbEntityById(Int32 fbEntityId)
-        {
-            return fbEntityList.Find(fbEntity => fbEntity.Id == fbEntityId);
-        }
-
         public PFirebirdType GetFbEntityByName(String entityName)
         {
             return fbEntityList.Find(fbEntity => fbEntity.Name.Equals(entityName));
-        }
-
-        public Boolean Contains(PFirebirdType fbEntity)
-        {
-            return ((GetFbEntityById(fbEntity.Id) != null) || (null != GetFbEntityByName(fbEntity.Name)));
         }
     }
 }
