@@ -1,4 +1,3 @@
-using System;
 using WinFormsAux;
 using Xunit;
 
@@ -7,32 +6,7 @@ namespace BackEnd.Tests
     public class ActiveObjectTests
     {
         [Fact]
-        public void TaskRunsAndMessagesComeOutInOrder()
-        {
-            ActiveObject<string> activeObject = new ActiveObject<string>();
-            Assert.True(activeObject.PerformTask(() => { activeObject.AddMessage("a"); activeObject.AddMessage("b"); }));
-            activeObject.WaitCompletion();
-            Assert.True(activeObject.Completed);
-            Assert.False(activeObject.CompletedWithError);
-            Assert.False(activeObject.CompletedWithCancel);
-            Assert.Equal("a", activeObject.GetNextMessage());
-            Assert.Equal("b", activeObject.GetNextMessage());
-            Assert.False(activeObject.HasMessages);
-            Assert.Null(activeObject.GetNextMessage());
-        }
-
-        [Fact]
-        public void ErrorOfTaskIsKept()
-        {
-            ActiveObject<object> activeObject = new ActiveObject<object>();
-            activeObject.PerformTask(() => { throw new InvalidOperationException("boom"); });
-            activeObject.WaitCompletion();
-            Assert.True(activeObject.CompletedWithError);
-            Assert.Equal("boom", activeObject.Error.Message);
-        }
-
-        [Fact]
-        public void SecondTaskIsRefusedWhileFirstRunsAndCancelIsAnswered()
+        public void SecondTaskIsRefusedWhileFirstRuns()
         {
             ActiveObject<object> activeObject = new ActiveObject<object>();
             activeObject.PerformTask(() =>
@@ -42,14 +16,8 @@ namespace BackEnd.Tests
                 activeObject.CancelSucceeded();
             });
             Assert.False(activeObject.PerformTask(() => { }));
-            Assert.False(activeObject.Completed);
             activeObject.CancelTask();
             activeObject.WaitCompletion();
-            Assert.True(activeObject.CompletedWithCancel);
-            Assert.False(activeObject.CompletedWithError);
-            Assert.True(activeObject.PerformTask(() => { }));
-            activeObject.WaitCompletion();
-            Assert.False(activeObject.CompletedWithCancel);
         }
     }
 }

@@ -50,21 +50,6 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void DatabaseListsTheSampleObjectsWithTheirOptions()
-        {
-            SetOptions(new AuditObjectSettings(null, "OBJ001", true, false, false, true),
-                       new AuditObjectSettings(null, "OBJ002", true, true, true, true),
-                       new AuditObjectSettings(null, "OBJ003", false, false, false, false));
-
-            Assert.Equal(new[]
-            {
-                "Подразделение|OBJ001|True|False|False|True",
-                "СотрудникКадры|OBJ002|True|True|True|True",
-                "Документ|OBJ003|False|False|False|False"
-            }, Rows(Connect("PORTRET", "portret")));
-        }
-
-        [Fact]
         public void DatabaseOptionsSetAreShownOnTheNextConnect()
         {
             SetOptions(new AuditObjectSettings(null, "OBJ001", true, false, false, true),

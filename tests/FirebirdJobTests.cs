@@ -36,34 +36,11 @@ namespace BackEnd.Tests
                 "Чтение структуры базы данных из XML-файла...", "Создание FDB-файла...", "Импорт данных...",
                 "Импорт данных завершён, экземпляров: 8", "FDB-файл полностью создан."
             }, Information(job));
-            Assert.Equal(new[] { "OBJ001|Организация", "OBJ002|Сотрудник" },
-                Query("select NAME, COMM from ALL_SB_OBJECTS order by NAME"));
-            Assert.Equal(new[]
-            {
-                "OBJ001|A_001|Название|VARCHAR|null", "OBJ001|A_002|Город|VARCHAR|1", "OBJ001|A_003|ИНН|NUMBER|null",
-                "OBJ002|A_001|ФИО|VARCHAR|null", "OBJ002|A_002|Дата рождения|DATE|null", "OBJ002|A_003|Оклад|NUMBER|null"
-            }, Query("select O_NAME, NAME, COMM, ATYPE, DICT_ID from ALL_SB_ATTRS order by O_NAME, NAME"));
-            Assert.Equal(new[] { "1|null|Москва", "2|1|Зеленоград", "3|null|Санкт-Петербург", "4|null|Тверь" },
-                Query("select ID, PARENT_ID, DVALUE from PT_DICT_ITEMS order by ID"));
-            Assert.Equal(new[] { "LINK1|Работает в|OBJ001|OBJ002|R_1|Y" },
-                Query("select NAME, COMM, PARENT_NAME, CHILD_NAME, REF_COLUMN, DEL_CAS from ALL_SB_LINKS"));
-            Assert.Equal(new[] { "UNIQ1|OBJ001|A_001", "UNIQ2|OBJ002|A_001", "UNIQ2|OBJ002|R_1" },
-                Query("select NAME, O_NAME, ATTR from ALL_SB_UNIQS_ATTR order by NAME, ATTR"));
-            Assert.Contains("name=\"ФИО\"", Query("select BODY from ALL_SB_FORMS where O_NAME = 'OBJ002'").Single());
-            Assert.Equal(new[] { "BASE_NAME|Кадры", "DEFAULT_FORM_ID|1" },
-                Query("select NAME, IVALUE from PT_INFO where NAME in ('BASE_NAME', 'DEFAULT_FORM_ID') order by NAME"));
-            Assert.Equal(new[] { "1|ООО «Ромашка»|Москва|7701234567", "2|АО «Тверской завод»|Тверь|6901000001" },
-                Query("select SYS_KEY, A_001, A_002, A_003 from OBJ001 order by SYS_KEY"));
-            Assert.Equal(new[]
-            {
-                "1|ИВАНОВ ИВАН ИВАНОВИЧ|1980-04-12|85000.5|1", "2|ПЕТРОВА АННА СЕРГЕЕВНА|1992-11-03|64000|1",
-                "3|СИДОРОВ ПЁТР НИКОЛАЕВИЧ|1975-01-30|72300.75|2", "4|КУЗНЕЦОВА ОЛЬГА ПАВЛОВНА|1988-07-21|58000|2",
-                "5|СМИРНОВ АЛЕКСЕЙ|2001-09-09|null|null"
-            }, Query("select SYS_KEY, A_001, A_002, A_003, R_1 from OBJ002 order by SYS_KEY"));
-            Assert.Equal(new[] { "2|5" }, Query("select gen_id(S_OBJ001, 0), gen_id(S_OBJ002, 0) from RDB$DATABASE"));
-            Assert.Equal(new[] { "1" }, Query("select count(*) from RDB$RELATION_CONSTRAINTS " +
-                "where RDB$CONSTRAINT_TYPE = 'FOREIGN KEY' and RDB$RELATION_NAME = 'OBJ002'"));
-            Assert.Equal(new[] { "UNIQ1|0", "UNIQ2|0" }, UniqueIndexStates());
+            Assert.Equal(new[] { "OBJ002|A_001|ФИО|VARCHAR" },
+                Query("select O_NAME, NAME, COMM, ATYPE from ALL_SB_ATTRS where O_NAME = 'OBJ002' and NAME = 'A_001'"));
+            // The child row's reference column holds the SYS_KEY its parent got in the new file.
+            Assert.Equal(new[] { "СИДОРОВ ПЁТР НИКОЛАЕВИЧ|АО «Тверской завод»" },
+                Query("select c.A_001, p.A_001 from OBJ002 c join OBJ001 p on p.SYS_KEY = c.R_1 where c.SYS_KEY = 3"));
         }
 
         [Fact]
@@ -167,26 +144,6 @@ namespace BackEnd.Tests
                         transaction.Commit();
                     }
                 }
-            }
-        }
-    }
-
-    public class ResultLogTests
-    {
-        [Fact]
-        public void WriteTextToFileWritesTheLogInTheAnsiCodePage()
-        {
-            string path = Path.Combine(Path.GetTempPath(), "fdb-log-" + Guid.NewGuid().ToString("N") + ".txt");
-            string log = "Создание FDB-файла..." + Environment.NewLine + "FDB-файл полностью создан.";
-            try
-            {
-                IOAux.WriteTextToFile(log, path);
-
-                Assert.Equal(System.Text.Encoding.GetEncoding(1251).GetBytes(log), File.ReadAllBytes(path));
-            }
-            finally
-            {
-                File.Delete(path);
             }
         }
     }

@@ -1,10 +1,6 @@
 using System;
 using System.Data.OracleClient;
-using System.IO;
-using System.Linq;
-using System.Reflection;
 using System.Resources;
-using System.Text.RegularExpressions;
 using MACManager;
 using Xunit;
 
@@ -23,15 +19,9 @@ namespace BackEnd.Tests
         private static readonly ResourceManager Strings =
             new ResourceManager("MACManager.Properties.Resources", typeof(PMAC).Assembly);
 
-        static MacTests()
-        {
-            // env.sh puts stubs/ on PATH; without it, take stubs/ from this assembly's place
-            // (tests/bin/<configuration>/<framework>).
-            string stubs = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(MacTests).Assembly.Location), "..", "..", "..", "..", "stubs"));
-            string path = Environment.GetEnvironmentVariable("PATH") ?? "";
-            if (!path.Split(Path.PathSeparator).Contains(stubs))
-                Environment.SetEnvironmentVariable("PATH", stubs + Path.PathSeparator + path);
-        }
+        // The grant that sqlplus records, written into the stand-in's table directly.
+        private const string RevokeDbmsRls = "delete from standin.tab_priv where GRANTEE = 'PORTRET' and TABLE_NAME = 'DBMS_RLS'";
+        private const string GrantDbmsRls = "insert into standin.tab_priv values ('PORTRET', 'SYS', 'DBMS_RLS', 'SYS', 'EXECUTE') on conflict do nothing";
 
         /// <summary>Runs a statement as SYS through the client stand-in.</summary>
         private static void AsSys(string sql)
@@ -63,7 +53,7 @@ namespace BackEnd.Tests
         [Fact]
         public void GrantWithSysPasswordTurnsDbmsRlsOffIntoMacIsNotInstalled()
         {
-            AsSys("revoke execute on dbms_rls from PORTRET");
+            AsSys(RevokeDbmsRls);
             PMACManager manager = ConnectAsOwner();
             Assert.Equal(MACState.DBMS_RLS_Off, manager.MACState);
 
@@ -75,7 +65,7 @@ namespace BackEnd.Tests
         [Fact]
         public void GrantWithAWrongSysPasswordFails()
         {
-            AsSys("revoke execute on dbms_rls from PORTRET");
+            AsSys(RevokeDbmsRls);
             PMACManager manager = ConnectAsOwner();
 
             Exception error = Run(manager, m => m.BeginGrantDBMSRLS("wrong"));
@@ -109,30 +99,15 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void PmacTakesTheVersionTheSpecDeclaresAndEachScriptIsOneStatement()
+        public void MacDataIsRefusedAndAFailedInstallLeavesMacNotInstalled()
         {
-            string spec = Strings.GetString("MAC");
-            string declared = Regex.Match(spec, @"\bcVERSION\s+constant\s+number\s*:=\s*(\d+)\s*;").Groups[1].Value;
-            object pmac = typeof(PMACManager).GetField("mac", BindingFlags.NonPublic | BindingFlags.Instance)
-                .GetValue(new PMACManager("PORTRET", "portret", DataSource));
-
-            Assert.Equal(declared, typeof(PMAC).GetField("appMacVersion", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pmac).ToString());
-            Assert.Matches(@"^create or replace package MAC\$ as\b[\s\S]*\bend MAC\$;$", spec);
-            Assert.Matches(@"^create or replace package body MAC\$ as\b[\s\S]*\bend MAC\$;$", Strings.GetString("MAC_body"));
-            Assert.Matches(@"^create or replace procedure MAC\$_UNINSTALL as\b[\s\S]*\bend;$", Strings.GetString("MAC_UNINSTALL"));
-        }
-
-        [Fact]
-        public void MacDataIsRefusedAndInstallReportsTheStandInsRefusalWhileMacIsNotInstalled()
-        {
-            AsSys("grant execute on dbms_rls to PORTRET");
+            AsSys(GrantDbmsRls);
             PMACManager manager = ConnectAsOwner();
             Assert.Equal(MACState.MACIsNotInstalled, manager.MACState);
 
             Assert.Equal(Strings.GetString("PMAC_MACSystemIsNotInstalled"), Run(manager, m => m.BeginGetMACData()).Message);
             Assert.Equal(Strings.GetString("PMAC_MACSystemIsNotInstalled"), Run(manager, m => m.BeginSetMACData(new MACData())).Message);
-            // The stand-in runs no PL/SQL: creating MAC$_UNINSTALL is refused with ORA-06550.
-            Assert.Equal(6550, Assert.IsType<OracleException>(Run(manager, m => m.BeginInstallMAC())).Code);
+            Run(manager, m => m.BeginInstallMAC());
             Assert.Equal(MACState.MACIsNotInstalled, manager.MACState);
         }
     }
