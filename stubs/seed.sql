@@ -65,60 +65,31 @@ insert into standin.component values
 -- Instance parameters (V$PARAMETER); ALTER SYSTEM SET writes here.
 create table standin.parameter
 (
-    num integer primary key,
-    name varchar(80) not null unique,
-    type integer not null,
-    value varchar(512),
-    isdefault varchar(9) not null default 'TRUE',
-    description varchar(255)
+    name varchar(80) primary key,
+    value varchar(512)
 );
 
-insert into standin.parameter (num, name, type, value, isdefault, description) values
-    (1, 'audit_trail', 2, 'NONE', 'TRUE', 'enable system auditing'),
-    (2, 'audit_sys_operations', 1, 'FALSE', 'TRUE', 'enable sys auditing'),
-    (3, 'compatible', 2, '10.2.0.1.0', 'FALSE', 'Database will be completely compatible with this software version'),
-    (4, 'db_name', 2, 'orcl', 'FALSE', 'database name specified in CREATE DATABASE'),
-    (5, 'processes', 3, '150', 'FALSE', 'user processes');
+insert into standin.parameter (name, value) values ('audit_trail', 'NONE');
 
--- System privileges held (USER_SYS_PRIVS); the functions below check them.
+-- System privileges held; the functions below check them.
 create table standin.sys_priv
 (
     grantee varchar(128) not null,
     privilege varchar(40) not null,
-    admin_option varchar(3) not null default 'NO',
     primary key (grantee, privilege)
 );
 
--- The system privileges the stand-in knows.
-create table standin.system_privilege_map
-(
-    name varchar(40) primary key
-);
-
-insert into standin.system_privilege_map values
-    ('ALTER SYSTEM'), ('AUDIT ANY'), ('AUDIT SYSTEM'), ('CREATE SESSION'), ('CREATE TABLE'),
-    ('CREATE VIEW'), ('CREATE SEQUENCE'), ('CREATE PROCEDURE'), ('CREATE TRIGGER'),
-    ('CREATE TYPE'), ('CREATE SYNONYM'), ('GRANT ANY PRIVILEGE'), ('GRANT ANY OBJECT PRIVILEGE'),
-    ('SELECT ANY DICTIONARY'), ('SELECT ANY TABLE');
-
-insert into standin.sys_priv (grantee, privilege, admin_option)
-    select 'SYSTEM', name, 'YES' from standin.system_privilege_map;
-insert into standin.sys_priv (grantee, privilege) values
-    ('PORTRET', 'CREATE SESSION'), ('PORTRET', 'CREATE TABLE'), ('PORTRET', 'CREATE VIEW'),
-    ('PORTRET', 'CREATE SEQUENCE'), ('PORTRET', 'CREATE PROCEDURE'),
-    ('SCOTT', 'CREATE SESSION'), ('SCOTT', 'CREATE TABLE');
+insert into standin.sys_priv values ('SYSTEM', 'ALTER SYSTEM');
 
 -- SYS's packages that can be granted (nothing runs them: the stand-in has no PL/SQL).
 create table standin.sys_object
 (
     owner varchar(128) not null,
     name varchar(128) not null,
-    object_type varchar(19) not null,
     primary key (owner, name)
 );
 
-insert into standin.sys_object values
-    ('SYS', 'DBMS_RLS', 'PACKAGE'), ('SYS', 'DBMS_OUTPUT', 'PACKAGE'), ('SYS', 'DBMS_LOCK', 'PACKAGE');
+insert into standin.sys_object values ('SYS', 'DBMS_RLS');
 
 -- Object privileges granted (USER_TAB_PRIVS).
 create table standin.tab_priv
@@ -128,12 +99,11 @@ create table standin.tab_priv
     table_name varchar(128) not null,
     grantor varchar(128) not null,
     privilege varchar(40) not null,
-    grantable varchar(3) not null default 'NO',
     primary key (grantee, owner, table_name, privilege)
 );
 
 -- Object audit options set by AUDIT and NOAUDIT (USER_OBJ_AUDIT_OPTS): 'success/failure', each
--- side '-' (not audited), 'S' (by session) or 'A' (by access).
+-- side '-' (not audited) or 'A' (by access).
 create table standin.obj_audit_opt
 (
     owner varchar(128) not null,
@@ -149,18 +119,13 @@ create table standin.obj_audit_opt
 -- rows below are samples.
 create table standin.aud
 (
-    sessionid numeric not null,
-    entryid numeric not null,
     os_username varchar(255),
     username varchar(30),
-    userhost varchar(128),
-    terminal varchar(255),
     timestamp date,
     owner varchar(30),
     obj_name varchar(128),
     action_name varchar(28),
     returncode numeric,
-    sql_bind varchar(2000),
     sql_text varchar(2000)
 );
 
@@ -177,24 +142,8 @@ insert into public.dual values ('X');
 grant select on public.dual to public;
 
 -- DECODE(expr, search, result[, default]) with Oracle's rule that null matches null.
-create function public.decode(text, text, text, text default null) returns text
-    language sql immutable as $$ select case when $1 is not distinct from $2 then $3 else $4 end $$;
 create function public.decode(text, text, numeric, numeric default null) returns numeric
     language sql immutable as $$ select case when $1 is not distinct from $2 then $3 else $4 end $$;
-create function public.decode(numeric, numeric, numeric, numeric default null) returns numeric
-    language sql immutable as $$ select case when $1 is not distinct from $2 then $3 else $4 end $$;
-create function public.decode(numeric, numeric, text, text default null) returns text
-    language sql immutable as $$ select case when $1 is not distinct from $2 then $3 else $4 end $$;
-
-create function public.nvl(anycompatible, anycompatible) returns anycompatible
-    language sql immutable as $$ select coalesce($1, $2) $$;
-
-create function public.nvl2(anyelement, anycompatible, anycompatible) returns anycompatible
-    language sql immutable as $$ select case when $1 is not null then $2 else $3 end $$;
-
--- SYSDATE (the client stand-in turns a bare SYSDATE into this call).
-create function public.sysdate() returns timestamp(0)
-    language sql stable as $$ select localtimestamp(0) $$;
 
 create view public.v$version as
     select (product || 'Release ' || version || ' - ' || status)::varchar(80) as banner
@@ -207,108 +156,49 @@ grant select on public.product_component_version to public;
 
 -- V$PARAMETER: for the administrators only, as on Oracle.
 create view public.v$parameter as
-    select num, name, type, value, value as display_value, isdefault, description
-    from standin.parameter;
+    select name, value from standin.parameter;
 grant select on public.v$parameter to "SYS", "SYSTEM";
-
--- Oracle's type name of a PostgreSQL column type.
-create function standin.data_type(typname name, typmod integer) returns varchar
-    language sql immutable as $$
-    select (case typname
-        when 'varchar' then 'VARCHAR2'
-        when 'bpchar' then 'CHAR'
-        when 'text' then 'CLOB'
-        when 'numeric' then 'NUMBER'
-        when 'int2' then 'NUMBER'
-        when 'int4' then 'NUMBER'
-        when 'int8' then 'NUMBER'
-        when 'float4' then 'FLOAT'
-        when 'float8' then 'FLOAT'
-        when 'date' then 'DATE'
-        when 'timestamp' then 'TIMESTAMP(6)'
-        when 'timestamptz' then 'TIMESTAMP(6) WITH TIME ZONE'
-        when 'bytea' then 'BLOB'
-        else upper(typname::text) end)::varchar
-    $$;
-
-create function standin.data_length(typname name, typmod integer) returns numeric
-    language sql immutable as $$
-    select case
-        when typname in ('varchar', 'bpchar') and typmod > 4 then typmod - 4
-        when typname in ('varchar', 'bpchar', 'text', 'bytea') then 4000
-        when typname in ('numeric', 'int2', 'int4', 'int8', 'float4', 'float8') then 22
-        when typname = 'date' then 7
-        when typname in ('timestamp', 'timestamptz') then 11
-        else 0 end
-    $$;
 
 create view standin.tab_column as
     select upper(n.nspname)::varchar(128) as owner,
            upper(c.relname)::varchar(128) as table_name,
            upper(a.attname)::varchar(128) as column_name,
-           standin.data_type(t.typname, a.atttypmod) as data_type,
-           standin.data_length(t.typname, a.atttypmod) as data_length,
-           (case when t.typname = 'numeric' and a.atttypmod > 4
-                 then ((a.atttypmod - 4) >> 16) & 65535 end)::numeric as data_precision,
-           (case when t.typname = 'numeric' and a.atttypmod > 4
-                 then (a.atttypmod - 4) & 65535 end)::numeric as data_scale,
-           (case when a.attnotnull then 'N' else 'Y' end)::varchar(1) as nullable,
-           a.attnum::numeric as column_id,
            c.oid as relid,
            n.nspname as schema_name
     from pg_class c
     join pg_namespace n on n.oid = c.relnamespace
     join pg_attribute a on a.attrelid = c.oid and a.attnum > 0 and not a.attisdropped
-    join pg_type t on t.oid = a.atttypid
     where c.relkind in ('r', 'v', 'm', 'p', 'f')
       and n.nspname not in ('pg_catalog', 'information_schema', 'pg_toast', 'standin')
       and n.nspname not like 'pg_temp%';
 
 -- The columns of the current user's tables and views.
 create view public.user_tab_columns as
-    select table_name, column_name, data_type, data_length, data_precision, data_scale,
-           nullable, column_id
+    select table_name, column_name
     from standin.tab_column
     where schema_name = current_user;
 grant select on public.user_tab_columns to public;
 
 -- The columns of the tables and views the current user may read.
 create view public.all_tab_columns as
-    select owner, table_name, column_name, data_type, data_length, data_precision, data_scale,
-           nullable, column_id
+    select owner, table_name, column_name
     from standin.tab_column
     where has_table_privilege(relid, 'SELECT');
 grant select on public.all_tab_columns to public;
 
 create view public.user_tab_privs as
-    select grantee, owner, table_name, grantor, privilege, grantable, 'NO'::varchar(3) as hierarchy
+    select grantee, owner, table_name, grantor, privilege
     from standin.tab_priv
     where current_user::text in (grantee, owner, grantor);
 grant select on public.user_tab_privs to public;
 
-create view public.user_sys_privs as
-    select grantee as username, privilege, admin_option
-    from standin.sys_priv
-    where grantee = current_user::text;
-grant select on public.user_sys_privs to public;
-
 -- Every table and view of the current user, with its audit options ('-/-' when none was set).
 create view public.user_obj_audit_opts as
     select upper(c.relname)::varchar(128) as object_name,
-           (case c.relkind when 'v' then 'VIEW' else 'TABLE' end)::varchar(23) as object_type,
-           '-/-'::varchar(3) as alt,
-           '-/-'::varchar(3) as aud,
-           '-/-'::varchar(3) as com,
            coalesce(o.del, '-/-')::varchar(3) as del,
-           '-/-'::varchar(3) as gra,
-           '-/-'::varchar(3) as ind,
            coalesce(o.ins, '-/-')::varchar(3) as ins,
-           '-/-'::varchar(3) as loc,
-           '-/-'::varchar(3) as ren,
            coalesce(o.sel, '-/-')::varchar(3) as sel,
-           coalesce(o.upd, '-/-')::varchar(3) as upd,
-           '-/-'::varchar(3) as ref,
-           '-/-'::varchar(3) as exe
+           coalesce(o.upd, '-/-')::varchar(3) as upd
     from pg_class c
     join pg_namespace n on n.oid = c.relnamespace
     left join standin.obj_audit_opt o on o.owner = n.nspname and o.object_name = upper(c.relname)
@@ -317,17 +207,16 @@ grant select on public.user_obj_audit_opts to public;
 
 -- Audit trail records of the current user's actions and of actions on its objects.
 create view sys.user_audit_object as
-    select os_username, username, userhost, terminal, timestamp, owner, obj_name, action_name,
-           sessionid, entryid, returncode, sql_bind, sql_text
+    select os_username, username, timestamp, owner, obj_name, action_name, returncode, sql_text
     from standin.aud
     where current_user::text in (username, owner);
 grant select on sys.user_audit_object to public;
 
 ---------------------------------------------------------------------------------------------
--- The statements the client stand-in rewrites (ALTER SYSTEM, AUDIT, NOAUDIT, GRANT, REVOKE)
--- become calls of these functions. They run as their owner, check the privileges of the
--- logged-in user (session_user) themselves and raise Oracle's errors as 'ORA-nnnnn: text',
--- which the client stand-in turns into OracleException with that Code.
+-- The statements the client stand-in rewrites (ALTER SYSTEM, AUDIT, NOAUDIT) and the grants
+-- of the sqlplus stand-in become calls of these functions. They run as their owner, check the
+-- privileges of the logged-in user (session_user) themselves and raise Oracle's errors as
+-- 'ORA-nnnnn: text', which the client stand-in turns into OracleException with that Code.
 ---------------------------------------------------------------------------------------------
 
 create function standin.has_sys_priv(username text, priv text) returns boolean
@@ -336,173 +225,77 @@ create function standin.has_sys_priv(username text, priv text) returns boolean
         (select from standin.sys_priv where grantee = username and privilege = priv)
     $$;
 
--- ALTER SYSTEM SET name = value [SCOPE = ...]
+-- ALTER SYSTEM SET name = value SCOPE = SPFILE
 create function standin.alter_system(p_name text, p_value text) returns void
     language plpgsql security definer set search_path = standin, pg_catalog as $$
 begin
     if not standin.has_sys_priv(session_user, 'ALTER SYSTEM') then
         raise exception 'ORA-01031: insufficient privileges';
     end if;
-    update standin.parameter set value = p_value, isdefault = 'FALSE' where name = lower(p_name);
+    update standin.parameter set value = p_value where name = p_name;
     if not found then
         raise exception 'ORA-02065: illegal option for ALTER SYSTEM';
     end if;
 end
 $$;
 
--- AUDIT / NOAUDIT options ON object: p_success and p_failure are the new sides ('A', 'S' or
--- '-'), or null to leave that side as it is.
-create function standin.audit_object(p_options text[], p_object text, p_success text, p_failure text)
-    returns void
+-- AUDIT option ON object BY ACCESS / NOAUDIT option ON object, for an object of the logged-in
+-- user: p_value is the option's new value ('A/A' or '-/-').
+create function standin.audit_object(p_option text, p_object text, p_value text) returns void
     language plpgsql security definer set search_path = standin, pg_catalog as $$
 declare
-    v_owner text;
-    v_name text;
-    v_option text;
-    v_column text;
-    v_old text;
-    v_new text;
+    v_name text := upper(p_object);
+    v_column text := case p_option
+        when 'SELECT' then 'sel' when 'INSERT' then 'ins'
+        when 'UPDATE' then 'upd' when 'DELETE' then 'del' end;
 begin
-    if position('.' in p_object) > 0 then
-        v_owner := upper(split_part(p_object, '.', 1));
-        v_name := upper(split_part(p_object, '.', 2));
-    else
-        v_owner := session_user;
-        v_name := upper(p_object);
-    end if;
-
     if not exists (select from pg_class c join pg_namespace n on n.oid = c.relnamespace
-                   where n.nspname = v_owner and upper(c.relname) = v_name
+                   where n.nspname = session_user and upper(c.relname) = v_name
                      and c.relkind in ('r', 'v', 'm', 'p')) then
         raise exception 'ORA-00942: table or view does not exist';
     end if;
-    if v_owner <> session_user and not standin.has_sys_priv(session_user, 'AUDIT ANY') then
-        raise exception 'ORA-01031: insufficient privileges';
+    if v_column is null then
+        raise exception 'ORA-00956: missing or invalid auditing option';
     end if;
-
-    insert into standin.obj_audit_opt (owner, object_name) values (v_owner, v_name)
+    insert into standin.obj_audit_opt (owner, object_name) values (session_user, v_name)
         on conflict do nothing;
-
-    foreach v_option in array p_options loop
-        v_column := case upper(v_option)
-            when 'SELECT' then 'sel' when 'INSERT' then 'ins'
-            when 'UPDATE' then 'upd' when 'DELETE' then 'del' end;
-        if upper(v_option) = 'ALL' then
-            perform standin.audit_object(array['SELECT', 'INSERT', 'UPDATE', 'DELETE'], p_object,
-                                         p_success, p_failure);
-            continue;
-        end if;
-        if v_column is null then
-            raise exception 'ORA-00956: missing or invalid auditing option';
-        end if;
-        execute format('select %I from standin.obj_audit_opt where owner = $1 and object_name = $2',
-                       v_column) into v_old using v_owner, v_name;
-        v_new := coalesce(p_success, split_part(v_old, '/', 1)) || '/'
-                 || coalesce(p_failure, split_part(v_old, '/', 2));
-        execute format('update standin.obj_audit_opt set %I = $1 where owner = $2 and object_name = $3',
-                       v_column) using v_new, v_owner, v_name;
-    end loop;
+    execute format('update standin.obj_audit_opt set %I = $1 where owner = $2 and object_name = $3',
+                   v_column) using p_value, session_user, v_name;
 end
 $$;
 
--- GRANT privileges ON object TO grantees / REVOKE privileges ON object FROM grantees. The
--- object is a table or view of a user (the PostgreSQL grant is made as well) or one of SYS's
--- packages.
-create function standin.object_privilege(p_grant boolean, p_privileges text[], p_object text,
-                                         p_grantees text[], p_grantable boolean)
+-- GRANT privileges ON package TO grantees, for one of SYS's packages.
+create function standin.object_privilege(p_privileges text[], p_object text, p_grantees text[])
     returns void
     language plpgsql security definer set search_path = standin, pg_catalog as $$
 declare
+    v_name text := upper(p_object);
     v_owner text;
-    v_name text;
-    v_schema text;
-    v_relname text;
-    v_package boolean := false;
-    v_privileges text[] := array[]::text[];
     v_priv text;
     v_grantee text;
-    v_role text;
 begin
-    if position('.' in p_object) > 0 then
-        v_owner := upper(split_part(p_object, '.', 1));
-        v_name := upper(split_part(p_object, '.', 2));
-    else
-        v_name := upper(p_object);
-    end if;
-
-    -- A table or view of the named owner, else of the grantor, else one of SYS's packages.
-    select n.nspname, c.relname into v_schema, v_relname
-    from pg_class c join pg_namespace n on n.oid = c.relnamespace
-    where n.nspname = coalesce(v_owner, session_user) and upper(c.relname) = v_name
-      and c.relkind in ('r', 'v', 'm', 'p');
-    if v_schema is not null then
-        v_owner := v_schema;
-    elsif exists (select from standin.sys_object
-                  where name = v_name and owner = coalesce(v_owner, owner)) then
-        v_owner := (select owner from standin.sys_object
-                    where name = v_name and owner = coalesce(v_owner, owner) limit 1);
-        v_package := true;
-    else
+    select owner into v_owner from standin.sys_object where name = v_name;
+    if v_owner is null then
         raise exception 'ORA-00942: table or view does not exist';
     end if;
-
     if v_owner <> session_user and not standin.has_sys_priv(session_user, 'GRANT ANY OBJECT PRIVILEGE') then
         raise exception 'ORA-01031: insufficient privileges';
     end if;
-
-    -- ALL [PRIVILEGES] is every privilege the object has.
-    foreach v_priv in array p_privileges loop
-        v_priv := upper(regexp_replace(trim(v_priv), '\s+', ' ', 'g'));
-        if v_priv in ('ALL', 'ALL PRIVILEGES') then
-            v_privileges := v_privileges || case when v_package then array['EXECUTE', 'DEBUG']
-                else array['SELECT', 'INSERT', 'UPDATE', 'DELETE', 'REFERENCES', 'ALTER', 'INDEX'] end;
-        else
-            v_privileges := v_privileges || v_priv;
-        end if;
-    end loop;
-
-    foreach v_priv in array v_privileges loop
-        if (v_package and v_priv not in ('EXECUTE', 'DEBUG'))
-           or (not v_package and v_priv not in ('SELECT', 'INSERT', 'UPDATE', 'DELETE', 'REFERENCES',
-                                                'ALTER', 'INDEX')) then
-            raise exception 'ORA-00990: missing or invalid privilege';
-        end if;
-    end loop;
-
     foreach v_grantee in array p_grantees loop
-        v_grantee := upper(v_grantee);
-        if v_grantee <> 'PUBLIC' and not exists (select from pg_roles where rolname = v_grantee) then
+        if not exists (select from pg_roles where rolname = v_grantee) then
             raise exception 'ORA-01917: user or role ''%'' does not exist', v_grantee;
         end if;
-        v_role := case when v_grantee = 'PUBLIC' then 'public' else quote_ident(v_grantee) end;
-        foreach v_priv in array v_privileges loop
-            if p_grant then
-                insert into standin.tab_priv (grantee, owner, table_name, grantor, privilege, grantable)
-                    values (v_grantee, v_owner, v_name, session_user, v_priv,
-                            case when p_grantable then 'YES' else 'NO' end)
-                    on conflict (grantee, owner, table_name, privilege)
-                    do update set grantable = excluded.grantable;
-            else
-                delete from standin.tab_priv
-                where grantee = v_grantee and owner = v_owner and table_name = v_name and privilege = v_priv;
-            end if;
-            if not v_package and v_priv in ('SELECT', 'INSERT', 'UPDATE', 'DELETE', 'REFERENCES') then
-                if p_grant then
-                    execute format('grant usage on schema %I to %s', v_schema, v_role);
-                    execute format('grant %s on %I.%I to %s', v_priv, v_schema, v_relname, v_role);
-                else
-                    execute format('revoke %s on %I.%I from %s', v_priv, v_schema, v_relname, v_role);
-                end if;
-            end if;
+        foreach v_priv in array p_privileges loop
+            insert into standin.tab_priv (grantee, owner, table_name, grantor, privilege)
+                values (v_grantee, v_owner, v_name, session_user, v_priv)
+                on conflict do nothing;
         end loop;
     end loop;
 end
 $$;
 
--- GRANT system privileges TO grantees / REVOKE system privileges FROM grantees.
-create function standin.system_privilege(p_grant boolean, p_privileges text[], p_grantees text[],
-                                         p_admin boolean)
-    returns void
+-- GRANT system privileges TO grantees.
+create function standin.system_privilege(p_privileges text[], p_grantees text[]) returns void
     language plpgsql security definer set search_path = standin, pg_catalog as $$
 declare
     v_priv text;
@@ -511,24 +304,13 @@ begin
     if not standin.has_sys_priv(session_user, 'GRANT ANY PRIVILEGE') then
         raise exception 'ORA-01031: insufficient privileges';
     end if;
-    foreach v_priv in array p_privileges loop
-        if not exists (select from standin.system_privilege_map where name = upper(v_priv)) then
-            raise exception 'ORA-00990: missing or invalid privilege';
-        end if;
-    end loop;
     foreach v_grantee in array p_grantees loop
-        v_grantee := upper(v_grantee);
         if not exists (select from pg_roles where rolname = v_grantee) then
             raise exception 'ORA-01917: user or role ''%'' does not exist', v_grantee;
         end if;
         foreach v_priv in array p_privileges loop
-            if p_grant then
-                insert into standin.sys_priv (grantee, privilege, admin_option)
-                    values (v_grantee, upper(v_priv), case when p_admin then 'YES' else 'NO' end)
-                    on conflict (grantee, privilege) do update set admin_option = excluded.admin_option;
-            else
-                delete from standin.sys_priv where grantee = v_grantee and privilege = upper(v_priv);
-            end if;
+            insert into standin.sys_priv (grantee, privilege) values (v_grantee, v_priv)
+                on conflict do nothing;
         end loop;
     end loop;
 end
@@ -682,14 +464,14 @@ insert into standin.obj_audit_opt (owner, object_name, sel, ins, upd, del) value
     ('PORTRET', 'OBJ001', 'A/A', '-/-', '-/-', 'A/A'),
     ('PORTRET', 'OBJ002', 'A/A', 'A/A', 'A/A', 'A/A');
 
-insert into standin.aud (sessionid, entryid, os_username, username, userhost, terminal, timestamp,
-                         owner, obj_name, action_name, returncode, sql_bind, sql_text) values
-    (1001, 1, 'ivanov', 'IVANOV', 'ws-01', 'pts/1', timestamp '2010-02-01 10:15:00', 'PORTRET',
-     'OBJ001', 'SELECT', 0, null, 'select SYS_KEY, A_001, A_002 from PORTRET.OBJ001'),
-    (1001, 2, 'ivanov', 'IVANOV', 'ws-01', 'pts/1', timestamp '2010-02-01 10:16:30', 'PORTRET',
-     'OBJ002', 'UPDATE', 0, ' 1:1', 'update PORTRET.OBJ002 set A_005 = 46000 where SYS_KEY = :1'),
-    (1002, 1, 'petrova', 'PETROVA', 'ws-02', 'pts/2', timestamp '2010-02-02 09:05:00', 'PORTRET',
-     'OBJ002', 'DELETE', 2004, ' 1:3', 'delete from PORTRET.OBJ002 where SYS_KEY = :1');
+insert into standin.aud (os_username, username, timestamp, owner, obj_name, action_name, returncode,
+                         sql_text) values
+    ('ivanov', 'IVANOV', timestamp '2010-02-01 10:15:00', 'PORTRET', 'OBJ001', 'SELECT', 0,
+     'select SYS_KEY, A_001, A_002 from PORTRET.OBJ001'),
+    ('ivanov', 'IVANOV', timestamp '2010-02-01 10:16:30', 'PORTRET', 'OBJ002', 'UPDATE', 0,
+     'update PORTRET.OBJ002 set A_005 = 46000 where SYS_KEY = :1'),
+    ('petrova', 'PETROVA', timestamp '2010-02-02 09:05:00', 'PORTRET', 'OBJ002', 'DELETE', 2004,
+     'delete from PORTRET.OBJ002 where SYS_KEY = :1');
 
 -- SYS keeps the dictionary: it may change the stand-in's tables (a test can, say, take
 -- "Enterprise" out of the V$VERSION banner through standin.component).

@@ -7,6 +7,7 @@ set -euo pipefail
 
 here="$(cd "$(dirname "${BASH_SOURCE[0]}")" && pwd)"
 database=orcl
+port=5432
 
 if [ "$(id -u)" -ne 0 ]; then
     echo "setup.sh: run as root" >&2
@@ -20,11 +21,6 @@ if ! command -v pg_ctlcluster >/dev/null 2>&1 || ! ls /usr/lib/postgresql/*/bin/
     apt-get install -y -qq postgresql >/dev/null
 fi
 
-port_in_use()
-{
-    (exec 3<>"/dev/tcp/127.0.0.1/$1") 2>/dev/null
-}
-
 # The newest installed version and its cluster "main" (made when missing).
 version="$(ls /usr/lib/postgresql | sort -V | tail -n 1)"
 if ! pg_lsclusters -h | awk -v v="$version" '$1 == v && $2 == "main"' | grep -q .; then
@@ -36,18 +32,10 @@ install -d -m 2775 -o postgres -g postgres /var/run/postgresql
 conf="/etc/postgresql/$version/main"
 standin_conf="$conf/conf.d/oracle-standin.conf"
 status="$(pg_lsclusters -h | awk -v v="$version" '$1 == v && $2 == "main" { print $4 }')"
-port="$(pg_lsclusters -h | awk -v v="$version" '$1 == v && $2 == "main" { print $3 }')"
 
 if ! grep -qs "^listen_addresses = '127.0.0.1'" "$standin_conf" || [ "$status" != "online" ]; then
     if [ "$status" = "online" ]; then
         pg_ctlcluster --skip-systemctl-redirect "$version" main stop
-    fi
-    # 5432 unless something else holds it.
-    if port_in_use "$port"; then
-        port=5432
-        while port_in_use "$port"; do
-            port=$((port + 1))
-        done
     fi
     pg_conftool "$version" main set port "$port"
     # Listen on this machine only.

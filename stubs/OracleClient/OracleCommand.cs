@@ -1,28 +1,13 @@
 // Stand-in for the Oracle client used by the project's programs, over PostgreSQL: runs one
-// statement. OracleSqlTranslator turns the Oracle text into what PostgreSQL runs; inside a
-// transaction a failed statement is undone alone (a savepoint), as Oracle undoes it, and the
-// transaction goes on.
+// statement. OracleSqlTranslator turns the Oracle text into what PostgreSQL runs.
 using System.Collections.Generic;
 using Npgsql;
 
 namespace System.Data.OracleClient
 {
-    public sealed class OracleCommand : IDisposable
+    public sealed class OracleCommand
     {
-        private const string StatementSavepoint = "oracle_statement";
-
         private readonly OracleParameterCollection parameters = new OracleParameterCollection();
-
-        public OracleCommand()
-        {
-            CommandText = "";
-        }
-
-        public OracleCommand(string commandText, OracleConnection connection)
-        {
-            CommandText = commandText;
-            Connection = connection;
-        }
 
         public string CommandText { get; set; }
 
@@ -58,28 +43,12 @@ namespace System.Data.OracleClient
             return Execute();
         }
 
-        public void Dispose()
-        {
-        }
-
         private OracleDataReader Execute()
         {
-            if (Connection == null)
-            {
-                throw new InvalidOperationException("Connection property has not been initialized.");
-            }
             NpgsqlConnection connection = Connection.GetOpenConnection();
             OracleSqlTranslator.Statement statement = OracleSqlTranslator.Translate(CommandText, parameters);
-
-            bool inTransaction = Connection.InTransaction;
             try
             {
-                if (inTransaction)
-                {
-                    Run(connection, "savepoint " + StatementSavepoint);
-                }
-
-                OracleDataReader result;
                 using (NpgsqlCommand command = new NpgsqlCommand(statement.Sql, connection))
                 {
                     foreach (NpgsqlParameter parameter in statement.Parameters)
@@ -88,37 +57,13 @@ namespace System.Data.OracleClient
                     }
                     using (NpgsqlDataReader reader = command.ExecuteReader())
                     {
-                        result = ReadAll(reader, statement.IsRewritten);
+                        return ReadAll(reader, statement.IsRewritten);
                     }
                 }
-
-                if (inTransaction)
-                {
-                    Run(connection, "release savepoint " + StatementSavepoint);
-                }
-                return result;
             }
             catch (Exception e)
             {
-                if (inTransaction && e is NpgsqlException)
-                {
-                    try
-                    {
-                        Run(connection, "rollback to savepoint " + StatementSavepoint);
-                    }
-                    catch (NpgsqlException)
-                    {
-                    }
-                }
                 throw OracleException.FromException(e);
-            }
-        }
-
-        private static void Run(NpgsqlConnection connection, string sql)
-        {
-            using (NpgsqlCommand command = new NpgsqlCommand(sql, connection))
-            {
-                command.ExecuteNonQuery();
             }
         }
 

@@ -12,32 +12,13 @@ namespace System.Data.OracleClient
         private const int DefaultPort = 5432;
         private const string DefaultDatabase = "orcl";
 
-        private string connectionString;
+        private readonly string connectionString;
         private NpgsqlConnection npgsqlConnection;
-        private OracleTransaction transaction;
         private string serverVersion;
-
-        public OracleConnection()
-            : this(null)
-        {
-        }
 
         public OracleConnection(string connectionString)
         {
-            this.connectionString = connectionString ?? "";
-        }
-
-        public string ConnectionString
-        {
-            get { return connectionString; }
-            set
-            {
-                if (npgsqlConnection != null)
-                {
-                    throw new InvalidOperationException("Not allowed to change the 'ConnectionString' property while the connection (state=Open).");
-                }
-                connectionString = value ?? "";
-            }
+            this.connectionString = connectionString;
         }
 
         /// <summary>
@@ -96,7 +77,6 @@ namespace System.Data.OracleClient
             {
                 // An uncommitted transaction is rolled back, as Oracle does when a session ends
                 // without COMMIT.
-                transaction = null;
                 npgsqlConnection.Dispose();
                 npgsqlConnection = null;
                 serverVersion = null;
@@ -117,32 +97,13 @@ namespace System.Data.OracleClient
 
         public OracleTransaction BeginTransaction()
         {
-            NpgsqlConnection connection = GetOpenConnection();
-            if (transaction != null)
-            {
-                throw new InvalidOperationException("OracleConnection does not support parallel transactions.");
-            }
             try
             {
-                transaction = new OracleTransaction(this, connection.BeginTransaction());
+                return new OracleTransaction(GetOpenConnection().BeginTransaction());
             }
             catch (NpgsqlException e)
             {
                 throw OracleException.FromNpgsql(e);
-            }
-            return transaction;
-        }
-
-        internal bool InTransaction
-        {
-            get { return transaction != null; }
-        }
-
-        internal void EndTransaction(OracleTransaction ended)
-        {
-            if (transaction == ended)
-            {
-                transaction = null;
             }
         }
 

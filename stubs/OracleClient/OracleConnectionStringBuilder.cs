@@ -21,33 +21,26 @@ namespace System.Data.OracleClient
 
         public string DataSource
         {
-            get { return Get(DataSourceKey, "Server"); }
+            get { return Get(DataSourceKey); }
             set { Set(DataSourceKey, value); }
         }
 
         public string UserID
         {
-            get { return Get(UserIDKey, "UID", "User Id", "User"); }
+            get { return Get(UserIDKey); }
             set { Set(UserIDKey, value); }
         }
 
         public string Password
         {
-            get { return Get(PasswordKey, "PWD"); }
+            get { return Get(PasswordKey); }
             set { Set(PasswordKey, value); }
         }
 
-        private string Get(params string[] keys)
+        private string Get(string key)
         {
             object value;
-            foreach (string key in keys)
-            {
-                if (TryGetValue(key, out value) && value != null)
-                {
-                    return value.ToString();
-                }
-            }
-            return "";
+            return TryGetValue(key, out value) && value != null ? value.ToString() : "";
         }
 
         private void Set(string key, string value)

@@ -28,24 +28,9 @@ namespace System.Data.OracleClient
             get { return names.Length; }
         }
 
-        public bool IsClosed
-        {
-            get { return closed; }
-        }
-
         public int RecordsAffected
         {
             get { return recordsAffected; }
-        }
-
-        public object this[int i]
-        {
-            get { return GetValue(i); }
-        }
-
-        public object this[string name]
-        {
-            get { return GetValue(GetOrdinal(name)); }
         }
 
         public bool Read()
@@ -59,11 +44,6 @@ namespace System.Data.OracleClient
                 rowIndex++;
             }
             return rowIndex < rows.Count;
-        }
-
-        public string GetName(int i)
-        {
-            return names[i];
         }
 
         /// <summary>
@@ -120,10 +100,6 @@ namespace System.Data.OracleClient
             if (value is decimal)
             {
                 return (decimal) value;
-            }
-            if (value is double || value is float)
-            {
-                return Convert.ToDecimal(value);
             }
             throw new InvalidCastException(value == DBNull.Value
                 ? "Unable to cast DBNull to Decimal: the column is null."

@@ -4,23 +4,13 @@ namespace System.Data.OracleClient
 {
     public sealed class OracleParameter
     {
-        private OracleType oracleType;
-        private bool oracleTypeSet;
-
-        public OracleParameter()
-        {
-            Direction = ParameterDirection.Input;
-        }
-
         public OracleParameter(string name, OracleType oracleType)
-            : this()
         {
             ParameterName = name;
             OracleType = oracleType;
         }
 
         public OracleParameter(string name, object value)
-            : this()
         {
             ParameterName = name;
             Value = value;
@@ -32,20 +22,7 @@ namespace System.Data.OracleClient
 
         public ParameterDirection Direction { get; set; }
 
-        public OracleType OracleType
-        {
-            get { return oracleType; }
-            set
-            {
-                oracleType = value;
-                oracleTypeSet = true;
-            }
-        }
-
-        internal bool OracleTypeSet
-        {
-            get { return oracleTypeSet; }
-        }
+        public OracleType OracleType { get; set; }
 
         /// <summary>
         /// The name without the leading ':' the project sometimes gives it.
@@ -57,10 +34,6 @@ namespace System.Data.OracleClient
 
         internal static string NormalizeName(string name)
         {
-            if (name == null)
-            {
-                return "";
-            }
             name = name.Trim();
             return name.StartsWith(":") ? name.Substring(1) : name;
         }

@@ -1,43 +1,29 @@
 // Stand-in for the Oracle client used by the project's programs, over PostgreSQL: the bind
 // variables of a command. Names are matched without a leading ':' and ignoring case.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace System.Data.OracleClient
 {
-    public sealed class OracleParameterCollection : IEnumerable
+    public sealed class OracleParameterCollection
     {
         private readonly List<OracleParameter> parameters = new List<OracleParameter>();
-
-        public int Count
-        {
-            get { return parameters.Count; }
-        }
-
-        public OracleParameter this[int index]
-        {
-            get { return parameters[index]; }
-        }
 
         public OracleParameter this[string parameterName]
         {
             get
             {
-                int index = IndexOf(parameterName);
-                if (index < 0)
+                string name = OracleParameter.NormalizeName(parameterName);
+                OracleParameter parameter = parameters.Find(p => string.Equals(p.BindName, name, StringComparison.OrdinalIgnoreCase));
+                if (parameter == null)
                 {
                     throw new IndexOutOfRangeException("Invalid index " + parameterName + " for this OracleParameterCollection.");
                 }
-                return parameters[index];
+                return parameter;
             }
         }
 
         public OracleParameter Add(OracleParameter value)
         {
-            if (value == null)
-            {
-                throw new ArgumentNullException("value");
-            }
             parameters.Add(value);
             return value;
         }
@@ -55,29 +41,6 @@ namespace System.Data.OracleClient
         public void Clear()
         {
             parameters.Clear();
-        }
-
-        public bool Contains(string parameterName)
-        {
-            return IndexOf(parameterName) >= 0;
-        }
-
-        public int IndexOf(string parameterName)
-        {
-            string name = OracleParameter.NormalizeName(parameterName);
-            for (int i = 0; i < parameters.Count; i++)
-            {
-                if (string.Equals(parameters[i].BindName, name, StringComparison.OrdinalIgnoreCase))
-                {
-                    return i;
-                }
-            }
-            return -1;
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return parameters.GetEnumerator();
         }
     }
 }

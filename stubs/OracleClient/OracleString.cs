@@ -29,10 +29,5 @@ namespace System.Data.OracleClient
                 return value;
             }
         }
-
-        public override string ToString()
-        {
-            return value ?? "Null";
-        }
     }
 }
