@@ -23,8 +23,10 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void OwnerCheckStopsAUserThatIsNotTheOwner()
+        public void OwnerCheckPassesTheOwnerInAnyCaseAndStopsAUserThatIsNotTheOwner()
         {
+            new POracleConnectionTester(new OracleConnectionParams("portret", "portret", DataSource)).ConnectToDatabaseAsOwner();
+
             Exception e = Assert.Throws<Exception>(() =>
                 new POracleConnectionTester(new OracleConnectionParams("SCOTT", "tiger", DataSource)).ConnectToDatabaseAsOwner());
 

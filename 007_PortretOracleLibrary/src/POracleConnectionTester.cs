@@ -46,9 +46,9 @@ namespace PortretOracleLibrary
             // instead of the owner check running.
             oracleCommand.CommandText = "select GET_OWNER from DUAL";
             string owner = (string)oracleCommand.ExecuteScalar();
-            // The comparison is ordinal and case-sensitive, so a user given in lower case never
-            // matches an owner returned in upper case. A null owner also fails.
-            if (!user.Equals(owner))
+            // Oracle folds an unquoted user name to upper case, so the case of the name given is
+            // ignored. A null owner fails.
+            if (!user.Equals(owner, StringComparison.OrdinalIgnoreCase))
                {
                throw new Exception(Resources.UserIsNotOwner);
                }
