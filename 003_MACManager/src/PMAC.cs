@@ -94,15 +94,24 @@ namespace MACManager
 						if( installedVersion > 0 )
 						{
 							// Equal versions need nothing; an older database copy is reinstalled
-							// in place; a newer database copy means this tool cannot manage it and
-							// is refused.
+							// in place, and a failed reinstall is rolled back and reported past
+							// the catch below; a newer database copy means this tool cannot
+							// manage it and is refused.
 							if( appMacVersion == installedVersion )
 							{
 								macState = MACState.MACIsInstalled;
 							}
 							else if( appMacVersion > installedVersion )
 							{
-								InstallMAC( oraCommand );
+								try
+								{
+									InstallMAC( oraCommand );
+								}
+								catch( OracleException e )
+								{
+									UninstallMAC( oraCommand );
+									throw new Exception( e.Message, e );
+								}
 								macState = MACState.MACIsInstalled;
 							}
 							else
