@@ -94,6 +94,51 @@ namespace BackEnd.Tests
         }
 
         [Fact]
+        public void CreateTakesFormsOfAClassWithoutSysInfoAndSubformsWithoutRelationship()
+        {
+            // "Отдел" shares its id with "Организация", so the system info holds no entry for it.
+            string xml = Sample("forms", "<Default ",
+                "<Class name=\"Отдел\" id=\"1\"><Attribute name=\"Код\" type=\"int\" id=\"1\" /></Class>" +
+                "<Form name=\"Отдел\" class=\"Отдел\"><Tab name=\"Т\"><Attribute attr.ID=\"1\" /><Subform form.ID=\"1\" class.ID=\"1\" /></Tab></Form>" +
+                "<Form name=\"Связи\" class=\"Организация\"><Tab name=\"Т\"><SKSubform form.ID=\"1\" class.ID=\"2\" /></Tab></Form><Default ");
+
+            Assert.Null(Create(xml, false).Error);
+        }
+
+        [Fact]
+        public void CreateReadsAGabyValueWithAnEmptyLastPart()
+        {
+            // Type name "A", name "B" and an id of length 0, which ends the value.
+            string xml = Sample("gaby", "</Class>\n    <Relationship", "<Attribute name=\"Док\" type=\"gaby\" id=\"4\" /></Class><Relationship",
+                "СМИРНОВ АЛЕКСЕЙ</ATTR>", "СМИРНОВ АЛЕКСЕЙ</ATTR><ATTR name=\"Док\">0100000041010000004200000000</ATTR>");
+
+            Assert.Null(Create(xml, true).Error);
+            Assert.Equal(new[] { "41|42|" }, Query("select A_004, AD_A_004, NI_A_004 from OBJ002 where A_004 is not null"));
+        }
+
+        [Fact]
+        public void ImportAfterAnInterruptedLoadGivesAChildOfAMissingParentNoParent()
+        {
+            Assert.Null(Create(SampleXml, false).Error);
+            // A load that stopped after Open committed leaves the foreign key dropped.
+            Execute("alter table OBJ002 drop constraint " + Query("select trim(RDB$CONSTRAINT_NAME) from RDB$RELATION_CONSTRAINTS " +
+                "where RDB$CONSTRAINT_TYPE = 'FOREIGN KEY'")[0]);
+            PDataInstance child = new PDataInstance("Сотрудник", 7);
+            child.AttributeData.Add(new PAttributeData("ФИО", new PStringAttributeValue("БЕЗ ОРГАНИЗАЦИИ")));
+            child.LinkData.Add(new PLinkData("Работает в", 999));
+
+            using (PFirebirdDataInserter inserter = new PFirebirdDataInserter(fdb))
+            {
+                inserter.Open();
+                inserter.InsertInstance(child);
+                inserter.Commit();
+            }
+
+            Assert.Equal(new[] { "БЕЗ ОРГАНИЗАЦИИ|null" }, Query("select A_001, R_1 from OBJ002"));
+            Assert.Equal(new[] { "1" }, Query("select count(*) from RDB$RELATION_CONSTRAINTS where RDB$CONSTRAINT_TYPE = 'FOREIGN KEY'"));
+        }
+
+        [Fact]
         public void UpdateRestartsSequencesAtLargestSysKeyAndReactivatesUniqueIndexes()
         {
             Assert.Null(Create(SampleXml, true).Error);
@@ -124,6 +169,20 @@ namespace BackEnd.Tests
         private IMainActiveObject<PMessage> Create(string xml, bool importData)
         {
             return Create(new PXmlProxy(xml), importData);
+        }
+
+        /// <summary>A copy of the sample XML in the test's folder, each old text followed by its new text.</summary>
+        private string Sample(string name, params string[] replacements)
+        {
+            string xml = Path.Combine(dir, name + ".xml");
+            string text = File.ReadAllText(SampleXml);
+            for (int i = 0; i < replacements.Length; i += 2)
+            {
+                Assert.Contains(replacements[i], text);
+                text = text.Replace(replacements[i], replacements[i + 1]);
+            }
+            File.WriteAllText(xml, text);
+            return xml;
         }
 
         private string[] UniqueIndexStates()

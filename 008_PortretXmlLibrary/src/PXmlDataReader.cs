@@ -95,6 +95,8 @@ namespace PortretXmlLibrary
                 return true;
             }
 
+            // The spent navigator is back on its root, where it would start the walk again.
+            rootObjElementNavigator = null;
             return false;
         }
 
@@ -718,8 +720,8 @@ namespace PortretXmlLibrary
                     {
                         throw new ArgumentNullException("Parameter name: array");
                     }
-                    // An empty array or an offset at the end throws even when count is zero.
-                    if (offset < 0 || offset >= array.Length)
+                    // An offset at the end is valid for a count of zero, e.g. an empty last part.
+                    if (offset < 0 || offset > array.Length)
                     {
                         throw new ArgumentOutOfRangeException("Parameter name: offset");
                     }

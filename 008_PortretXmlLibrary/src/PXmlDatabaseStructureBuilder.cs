@@ -1141,13 +1141,14 @@ namespace PortretXmlLibrary
 
             /// <summary>
             /// Replaces "attr.ID" with "name" and "class", using this form's own object. An id that
-            /// does not resolve leaves the element unchanged.
+            /// does not resolve, or an object the system info does not hold, leaves the element
+            /// unchanged.
             /// </summary>
             private static void MakeAttributeElement(XmlElement attributeElement, PXmlObject xmlObject)
             {
                 XmlAttribute attrIDAttribute = attributeElement.Attributes["attr.ID"];
                 uint id;
-                if ((attrIDAttribute != null) && uint.TryParse(attrIDAttribute.Value, out id))
+                if ((attrIDAttribute != null) && (xmlObject != null) && uint.TryParse(attrIDAttribute.Value, out id))
                 {
                     PXmlAttribute xmlAttribute = xmlObject.XmlAttributes.GetXmlEntityById(id);
                     if (xmlAttribute != null)
@@ -1161,13 +1162,14 @@ namespace PortretXmlLibrary
 
             /// <summary>
             /// Resolves "form.ID" against the forms of this same object. Any "class.ID" is replaced
-            /// with this object's name, whatever its value.
+            /// with this object's name, whatever its value. An object the system info does not hold
+            /// leaves the element unchanged.
             /// </summary>
             private static void MakeSubformElement(XmlElement subformElement, PXmlObject xmlObject)
             {
                 XmlAttribute formIdAttribute = subformElement.Attributes["form.ID"];
                 uint id;
-                if ((formIdAttribute != null) && uint.TryParse(formIdAttribute.Value, out id))
+                if ((formIdAttribute != null) && (xmlObject != null) && uint.TryParse(formIdAttribute.Value, out id))
                 {
                     PXmlForm xmlForm = xmlObject.XmlForms.GetXmlEntityById(id);
                     if (xmlForm != null)
@@ -1177,7 +1179,7 @@ namespace PortretXmlLibrary
                     }
                 }
 
-                if(subformElement.Attributes["class.ID"] != null)
+                if((subformElement.Attributes["class.ID"] != null) && (xmlObject != null))
                 {
                     subformElement.Attributes.RemoveNamedItem("class.ID");
                     subformElement.SetAttribute("class", xmlObject.Name);
@@ -1251,11 +1253,16 @@ namespace PortretXmlLibrary
             }
 
             /// <summary>
-            /// Replaces "Rel.ID" with the link's name. An id that is missing or does not resolve
-            /// leaves the element unchanged.
+            /// Replaces "Rel.ID" with the link's name. A missing element, or an id that is missing
+            /// or does not resolve, leaves the element unchanged.
             /// </summary>
             private static void MakeRelationshipElement(XmlElement relationshipElement, PXmlSysInfo xmlSysInfo)
             {
+                if (relationshipElement == null)
+                {
+                    return;
+                }
+
                 XmlAttribute relIDAttribute = relationshipElement.Attributes["Rel.ID"];
                 uint id;
                 if ((relIDAttribute != null) && uint.TryParse(relIDAttribute.Value, out id))

@@ -82,12 +82,17 @@ namespace PortretFirebirdLibrary
 	            string fkConstraintName = (string) fbCommand.ExecuteScalar();
                 fbCommand.Parameters.Clear();
 
-                fbCommand.CommandText = "alter table " +
-                                        fbLink.FbChildObject.SysName +
-                                        " drop constraint " +
-                                        fkConstraintName.Replace(" ", "") +
-                                        ";";
-                fbCommand.ExecuteNonQuery();
+                // A load that stopped after this step was committed left no constraint to drop;
+                // Commit adds it back all the same.
+                if (fkConstraintName != null)
+                {
+                    fbCommand.CommandText = "alter table " +
+                                            fbLink.FbChildObject.SysName +
+                                            " drop constraint " +
+                                            fkConstraintName.Replace(" ", "") +
+                                            ";";
+                    fbCommand.ExecuteNonQuery();
+                }
             }
             // Деактивация индексов выбора уникальной записи.
             for (int i = 0; i < fbSysInfo.FbObjects.Count; i++)
@@ -512,14 +517,11 @@ namespace PortretFirebirdLibrary
                         // runs the updates.
                         ulong parentSK = parentObjSKInfo.GetSysKey(pair.Value);
                         // GetSysKey returns 0 when the parent Id was never inserted, and the child
-                        // row then keeps its raw Id value.
-                        if (parentSK > 0)
-                        {
-                            fbCommand.CommandText = "update " + fbLink.FbChildObject.SysName + " " +
-                                                    "set " + fbLink.RefColumn + " = " + parentSK.ToString() + " " +
-                                                    "where SYS_KEY = " + currentSK.ToString() + ";";
-                            fbCommand.ExecuteNonQuery();
-                        }
+                        // row then gets no parent rather than keep its raw Id value.
+                        fbCommand.CommandText = "update " + fbLink.FbChildObject.SysName + " " +
+                                                "set " + fbLink.RefColumn + " = " + (parentSK > 0 ? parentSK.ToString() : "null") + " " +
+                                                "where SYS_KEY = " + currentSK.ToString() + ";";
+                        fbCommand.ExecuteNonQuery();
                     }
                 }
             }
