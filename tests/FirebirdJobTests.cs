@@ -57,10 +57,9 @@ namespace BackEnd.Tests
         [Fact]
         public void CancelDuringImportLeavesNoFile()
         {
-            string xml = Path.Combine(dir, "big.xml");
             string many = string.Concat(Enumerable.Range(1000, 5000).Select(i =>
                 "<OBJ uid=\"" + i + "\" name=\"Сотрудник\"><ATTRS><ATTR name=\"ФИО\">Сотрудник " + i + "</ATTR></ATTRS></OBJ>"));
-            File.WriteAllText(xml, File.ReadAllText(SampleXml).Replace("</QUERY_DATA>", many + "</QUERY_DATA>"));
+            string xml = Sample("big", "</QUERY_DATA>", many + "</QUERY_DATA>");
             PDataSourceMTProxy<PFirebirdProxy> proxy = FirebirdProxy();
 
             Assert.True(proxy.BeginCreate(new PXmlProxy(xml), true));
