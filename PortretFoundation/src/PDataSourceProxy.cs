@@ -58,10 +58,7 @@ namespace PortretFoundation
       PDatabaseStructureBuilder databaseStructureBuilder =
         GetDatabaseStructureBuilder();
 
-      PDatabaseStructure databaseStructure =
-        databaseStructureBuilder.BuildDatabaseStructure();
-
-      return databaseStructure;
+      return databaseStructureBuilder.BuildDatabaseStructure();
     }
 
     /// <summary>
@@ -128,8 +125,7 @@ namespace PortretFoundation
               dataReader.Open();
               while( dataReader.ReadNextInstance() )
               {
-                PDataInstance instance = dataReader.GetCurrentInstance();
-                dataInserter.InsertInstance(instance);
+                dataInserter.InsertInstance(dataReader.GetCurrentInstance());
                 instanceCount++;
                 if( logging )
                 {
