@@ -488,7 +488,7 @@ namespace PortretXmlLibrary
 
         /// <summary>
         /// Attaches each named Form element to its object as a PForm that holds rewritten XML. A
-        /// form is dropped if its class cannot be resolved or if MakeMakeValidFormXml returns null.
+        /// form is dropped if its class cannot be resolved or if MakeValidFormXml returns null.
         /// </summary>
         private static void BuildForms(XmlElement queryStructElement, PDatabaseStructure databaseStructure,
                                         PXmlSysInfo xmlSysInfo)
