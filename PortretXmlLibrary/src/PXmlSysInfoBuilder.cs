@@ -113,13 +113,13 @@ namespace PortretXmlLibrary
                 XmlElement childElement = relationshipElement["Child"];
                 if (parentElement != null && childElement != null)
                 {
-                    PXmlObject xmlObject1 = null;
+                    PXmlObject parentXmlObject = null;
                     // The parent is found by "name" first. "class.ID" is tried only when "name" is
                     // absent, not when the name fails to match.
                     XmlAttribute nameAttribute = parentElement.Attributes["name"];
                     if (nameAttribute != null)
                     {
-                        xmlObject1 = xmlSysInfo.XmlObjects.GetXmlEntityByName(nameAttribute.Value);
+                        parentXmlObject = xmlSysInfo.XmlObjects.GetXmlEntityByName(nameAttribute.Value);
                     }
                     else
                     {
@@ -127,16 +127,16 @@ namespace PortretXmlLibrary
                         uint objectId;
                         if (idAttribute != null && UInt32.TryParse(idAttribute.Value, out objectId))
                         {
-                            xmlObject1 = xmlSysInfo.XmlObjects.GetXmlEntityById(objectId);
+                            parentXmlObject = xmlSysInfo.XmlObjects.GetXmlEntityById(objectId);
                         }
                     }
-                    if (xmlObject1 != null)
+                    if (parentXmlObject != null)
                     {
-                        PXmlObject xmlObject2 = null;
+                        PXmlObject childXmlObject = null;
                         nameAttribute = childElement.Attributes["name"];
                         if (nameAttribute != null)
                         {
-                            xmlObject2 = xmlSysInfo.XmlObjects.GetXmlEntityByName(nameAttribute.Value);
+                            childXmlObject = xmlSysInfo.XmlObjects.GetXmlEntityByName(nameAttribute.Value);
                         }
                         else
                         {
@@ -146,22 +146,22 @@ namespace PortretXmlLibrary
                             uint childObjectAttributeId;
                             if (idAttribute != null && UInt32.TryParse(idAttribute.Value, out childObjectAttributeId))
                             {
-                                // The loop stops as soon as xmlObject2 is set, so later classes
+                                // The loop stops as soon as childXmlObject is set, so later classes
                                 // are not searched.
-                                for (int i = 0; i < xmlSysInfo.XmlObjects.Count && xmlObject2 == null; ++i)
+                                for (int i = 0; i < xmlSysInfo.XmlObjects.Count && childXmlObject == null; ++i)
                                 {
                                     PXmlObject tmpXmlObject = xmlSysInfo.XmlObjects[i];
                                     PXmlAttribute tmpXmlAttribute = tmpXmlObject.XmlAttributes.GetXmlEntityById(childObjectAttributeId);
                                     if (tmpXmlAttribute != null)
                                     {
-                                        xmlObject2 = tmpXmlObject;
+                                        childXmlObject = tmpXmlObject;
                                     }
                                 }
                             }
                         }
                         // Parent and child must be distinct instances; a class linked to itself
                         // yields no link.
-                        if (xmlObject2 != null && !ReferenceEquals(xmlObject1, xmlObject2))
+                        if (childXmlObject != null && !ReferenceEquals(parentXmlObject, childXmlObject))
                         {
                             uint id = PXmlHelper.GetIdAttributeValue(relationshipElement);
                             string name = relationshipElement.Attributes["name"].Value;
