@@ -676,14 +676,14 @@ namespace PortretXmlLibrary
                 {
                     var gaby = HexStringToBytes(xPathNavigator.Value);
 
-                    var noBytes = GetSubArray(gaby, 0, 4);
-                    var typeNameLength = BitConverter.ToInt32(noBytes, 0);
+                    var lengthBytes = GetSubArray(gaby, 0, 4);
+                    var typeNameLength = BitConverter.ToInt32(lengthBytes, 0);
                     var typeNameBytes = GetSubArray(gaby, 4, typeNameLength);
-                    noBytes = GetSubArray(gaby, 4 + typeNameLength, 4);
-                    var nameLength = BitConverter.ToInt32(noBytes, 0);
+                    lengthBytes = GetSubArray(gaby, 4 + typeNameLength, 4);
+                    var nameLength = BitConverter.ToInt32(lengthBytes, 0);
                     var nameBytes = GetSubArray(gaby, 4 + typeNameLength + 4, nameLength);
-                    noBytes = GetSubArray(gaby, 4 + typeNameLength + 4 + nameLength, 4);
-                    var idLength = BitConverter.ToInt32(noBytes, 0);
+                    lengthBytes = GetSubArray(gaby, 4 + typeNameLength + 4 + nameLength, 4);
+                    var idLength = BitConverter.ToInt32(lengthBytes, 0);
                     var idBytes = GetSubArray(gaby, 4 + typeNameLength + 4 + nameLength + 4,
                                               idLength);
                     return new PGabyAttributeValue(typeNameBytes, nameBytes, idBytes, null);
