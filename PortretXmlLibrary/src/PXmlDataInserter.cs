@@ -13,7 +13,7 @@ namespace PortretXmlLibrary
             throw new System.NotSupportedException();
 		}
 
-        #region IPDataInserter Members
+        #region PDataInserter Members
 
         public void Open()
         {

@@ -14,7 +14,7 @@ namespace PortretXmlLibrary
             xmlFile = new FileInfo(xmlFilePath);            
 		}
 
-		#region IPDataSourceDestructor Members
+		#region PDataSourceDestructor Members
 
 		public void DestructDataSource()
 		{
