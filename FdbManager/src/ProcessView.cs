@@ -30,9 +30,9 @@ namespace FdbManager
             processTextBox.AppendText(textDelimiter + text);
         }
 
-        public void SetActionText(string actonText)
+        public void SetActionText(string actionText)
         {
-            this.actionLabel.Text = actonText;
+            this.actionLabel.Text = actionText;
         }
 
         /// <summary>
