@@ -266,13 +266,13 @@ namespace FdbManager
             processView.Visible = true;
 
             // Create MT proxies
-            FdbCreationParams mCreationParams =
+            FdbCreationParams creationParams =
                 new FdbCreationParams(firebirdParamsView.FdbPageSize,
                     firebirdParamsView.FdbCharset);
             // New proxies are built on every run, so a repeated run does not reuse a completed
             // active object.
             PFirebirdProxy firebirdProxy =
-                new PFirebirdProxy(firebirdParamsView.FdbFilePath, mCreationParams);
+                new PFirebirdProxy(firebirdParamsView.FdbFilePath, creationParams);
             firebirdMTProxy = new PDataSourceMTProxy<PFirebirdProxy>(firebirdProxy);
 
             // This stays null for a source that neither case handles.
