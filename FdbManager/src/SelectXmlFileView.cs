@@ -5,10 +5,10 @@ namespace FdbManager
 {
     public partial class SelectXmlFileView : UserControl
     {
+        public event EventHandler BackButtonClick;
         /// <summary>
         /// Raised only after the text box holds a path, because Next is disabled while it is empty.
         /// </summary>
-        public event EventHandler BackButtonClick;
         public event EventHandler NextButtonClick;
         public event EventHandler ExitButtonClick;
 
