@@ -1,6 +1,6 @@
 #!/bin/sh
 # Stand-in for the outside library OracleBaseStructureSaver.dll: builds it from C over libpq
-# (Debian's libpq-dev) into bin/libOracleBaseStructureSaver.so, which 007's project copies
+# (Debian's libpq-dev) into bin/libOracleBaseStructureSaver.so, which PortretOracleLibrary.csproj copies
 # beside PortretOracleLibrary.dll, where Mono probes for it.
 set -e
 cd "$(dirname "$0")"
