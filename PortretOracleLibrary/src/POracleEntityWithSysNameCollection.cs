@@ -97,13 +97,13 @@ namespace PortretOracleLibrary
         /// <summary>
         /// An entity counts as present if either its SysName or its Name matches an existing entry.
         /// </summary>
-        public bool Contains(POracleType fbEntity)
+        public bool Contains(POracleType oraEntity)
         {
             //1) try to find by SysName
-            if (null != GetOraEntityBySysName(fbEntity.SysName)) return true;
+            if (null != GetOraEntityBySysName(oraEntity.SysName)) return true;
 
             //2) try to find by Name
-            return (null != GetOraEntityByName(fbEntity.Name));
+            return (null != GetOraEntityByName(oraEntity.Name));
         }
 
     }
