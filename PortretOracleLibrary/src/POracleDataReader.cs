@@ -305,26 +305,22 @@ namespace PortretOracleLibrary
                 Int32 attributeOrdinal = oraDataReader.GetOrdinal(oraAttribute.SysName);
                 // DBNull is mapped to null, so the casts below take null through the Nullable
                 // types.
-                Object attributeValue = oraDataReader.IsDBNull(attributeOrdinal) ? null : oraDataReader.GetValue(attributeOrdinal);
-                return attributeValue;
+                return oraDataReader.IsDBNull(attributeOrdinal) ? null : oraDataReader.GetValue(attributeOrdinal);
             }
 
             public void HandleOracleAttribute(POracleStringAttribute oraAttribute)
             {
-                Object attributeValue = GetValueFromOracle(oraAttribute);
-                lastAttributeValue = new PStringAttributeValue((String)attributeValue);
+                lastAttributeValue = new PStringAttributeValue((String)GetValueFromOracle(oraAttribute));
             }
 
             public void HandleOracleAttribute(POracleNumberAttribute oraAttribute)
             {
-                Object attributeValue = GetValueFromOracle(oraAttribute);
-                lastAttributeValue = new PNumberAttributeValue((Nullable<Decimal>)attributeValue);
+                lastAttributeValue = new PNumberAttributeValue((Nullable<Decimal>)GetValueFromOracle(oraAttribute));
             }
 
             public void HandleOracleAttribute(POracleDateAttribute oraAttribute)
             {
-                Object attributeValue = GetValueFromOracle(oraAttribute);
-                lastAttributeValue = new PDateAttributeValue((Nullable<DateTime>)attributeValue);
+                lastAttributeValue = new PDateAttributeValue((Nullable<DateTime>)GetValueFromOracle(oraAttribute));
             }
 
             public void HandleOracleAttribute(POracleTimeAttribute oraAttribute)
@@ -345,9 +341,7 @@ namespace PortretOracleLibrary
 
             public void HandleOracleAttribute(POracleFileAttribute oraAttribute)
             {
-                Object attributeValue = GetValueFromOracle(oraAttribute);
-
-                Byte[] binValue = (Byte[])attributeValue;
+                Byte[] binValue = (Byte[])GetValueFromOracle(oraAttribute);
                 String type = null;
                 String hash = null;
 
@@ -373,9 +367,7 @@ namespace PortretOracleLibrary
 
             public void HandleOracleAttribute(POracleImageAttribute oraAttribute)
             {
-                Object attributeValue = GetValueFromOracle(oraAttribute);
-
-                Byte[] binValue = (Byte[])attributeValue;
+                Byte[] binValue = (Byte[])GetValueFromOracle(oraAttribute);
                 String hash = null;
 
                 if (null != binValue && oraAttribute.HasHashColumn)
@@ -390,9 +382,7 @@ namespace PortretOracleLibrary
 
             public void HandleOracleAttribute(POracleGabyAttribute oraAttribute)
             {
-                Object attributeValue = GetValueFromOracle(oraAttribute);
-
-                Byte[] binValue = (Byte[])attributeValue;
+                Byte[] binValue = (Byte[])GetValueFromOracle(oraAttribute);
                 Byte[] adBinValue = null;
                 Byte[] niBinValue = null;
                 String hash = null;
