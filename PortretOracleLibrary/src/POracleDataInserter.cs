@@ -33,7 +33,7 @@ namespace PortretOracleLibrary
         }
 
         //API
-        public new void Close()
+        public void Close()
         {
             // Close only delegates to Dispose, so both end the inserter the same way.
             Dispose();

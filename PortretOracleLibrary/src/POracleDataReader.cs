@@ -199,7 +199,7 @@ namespace PortretOracleLibrary
         }
 
 
-        public new void Close()
+        public void Close()
         {
             Dispose();
         }
@@ -207,7 +207,7 @@ namespace PortretOracleLibrary
         /// <summary>
         /// Only the connection is closed; the transaction begun in Open is not committed here.
         /// </summary>
-        public new void Dispose()
+        public void Dispose()
         {
             this.oraConnection.Close();
         }
