@@ -272,7 +272,7 @@ namespace MACManager
             {
                 // Only this step assigns ActiveObject. Later steps change just the message, so the
                 // processing form keeps the object set here.
-                processingForm.ActiveObject = (IMainActiveObject)macManager.ActiveObject;
+                processingForm.ActiveObject = macManager.ActiveObject;
                 processingForm.WaitingMessage = Properties.Resources.ProcessingForm_ConnectingToOracle;
                 
                 // ShowDialog blocks until the processing form closes, so the result check below
