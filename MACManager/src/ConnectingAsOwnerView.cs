@@ -38,8 +38,7 @@ namespace MACManager
         {
             if (BackButtonClick != null)
             {
-                EventArgs ea = new EventArgs();
-                BackButtonClick(this, ea);
+                BackButtonClick(this, new EventArgs());
             }
         }
 
@@ -47,8 +46,7 @@ namespace MACManager
         {
             if (NextButtonClick != null)
             {
-                EventArgs ea = new EventArgs();
-                NextButtonClick(this, ea);
+                NextButtonClick(this, new EventArgs());
             }
         }
 
@@ -56,8 +54,7 @@ namespace MACManager
         {
             if (ExitButtonClick != null)
             {
-                EventArgs ea = new EventArgs();
-                ExitButtonClick(this, ea);
+                ExitButtonClick(this, new EventArgs());
             }
         }
 

@@ -62,8 +62,7 @@ namespace MACManager
         {
             if (BackButtonClick != null)
             {
-                EventArgs ea = new EventArgs();
-                BackButtonClick(this, ea);
+                BackButtonClick(this, new EventArgs());
             }
         }
 
@@ -71,8 +70,7 @@ namespace MACManager
         {
             if (NextButtonClick != null)
             {
-                EventArgs ea = new EventArgs();
-                NextButtonClick(this, ea);
+                NextButtonClick(this, new EventArgs());
             }
         }
 
@@ -80,8 +78,7 @@ namespace MACManager
         {
             if (ExitButtonClick != null)
             {
-                EventArgs ea = new EventArgs();
-                ExitButtonClick(this, ea);
+                ExitButtonClick(this, new EventArgs());
             }
         }
 
