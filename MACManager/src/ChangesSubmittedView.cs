@@ -28,7 +28,7 @@ namespace MACManager
         }
         #endregion
 
-        #region Handling StorageView events
+        #region Events
 
         public event EventHandler SetPublicDataMACButtonClick;
         public event EventHandler ToBeginButtonClick;

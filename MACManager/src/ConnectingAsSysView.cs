@@ -25,7 +25,7 @@ namespace MACManager
 
         #endregion
 
-        #region Handling StorageView events
+        #region Events
 
         public event EventHandler BackButtonClick;
         public event EventHandler NextButtonClick;

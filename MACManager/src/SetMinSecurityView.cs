@@ -63,7 +63,7 @@ namespace MACManager
         
         #endregion
 
-        #region Handling StorageView events
+        #region Events
 
         public event EventHandler DoneButtonClick;
         public event EventHandler ExitButtonClick;

@@ -71,7 +71,7 @@ namespace MACManager
 
         #endregion
 
-        #region Handling StorageView events
+        #region Events
 
         public event EventHandler BackButtonClick;
         public event EventHandler DoneButtonClick;
