@@ -133,8 +133,7 @@ namespace MACManager {
     private void GetMACData() {
       // The result is passed back to the caller as a message from the active object instead of a
       // return value.
-      MACData macData = mac.GetMACData();
-      activeObject.AddMessage(macData);
+      activeObject.AddMessage(mac.GetMACData());
     }
 
     /// <summary>
