@@ -74,15 +74,15 @@ namespace PortretDatabaseStructure {
 		}
 
 		public bool Add(PDictItem dictItem) {
-			bool added = Contains(dictItem);
-			if (!added) {
+			bool present = Contains(dictItem);
+			if (!present) {
 				dictItemList.Add(dictItem);
 				// The new item and its subtree take the owner's dictionary, which is null if the
 				// owner is not yet under a dictionary's root.
 				dictItem.SetDictionary(ownerDictItem.Dictionary);
 				dictItem.SetParentDictItem(ownerDictItem);
 			}
-			return !added;
+			return !present;
 		}
 
 		public void Remove(string dictItemValue) {

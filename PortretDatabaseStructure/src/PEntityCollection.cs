@@ -20,10 +20,10 @@ namespace PortretDatabaseStructure {
 		/// if it is a different instance.
 		/// </summary>
 		public virtual bool Add(PType entity) {
-			bool added = Contains(entity);
-			if (!added)
+			bool present = Contains(entity);
+			if (!present)
 				entityList.Add(entity);
-			return !added;
+			return !present;
 		}
 
 		/// <summary>

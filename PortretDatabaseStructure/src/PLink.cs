@@ -71,10 +71,10 @@ namespace PortretDatabaseStructure {
 		/// present.
 		/// </summary>
 		public bool Add(PBiLink bilink) {
-			bool added = Contains(bilink);
-			if (!added)
+			bool present = Contains(bilink);
+			if (!present)
 				bilinkList.Add(bilink);
-			return !added;
+			return !present;
 		}
 
 		public void Remove(string link1Name, string link2Name) {

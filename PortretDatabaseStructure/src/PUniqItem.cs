@@ -56,12 +56,12 @@ namespace PortretDatabaseStructure {
 		/// leaves the existing item untouched.
 		/// </summary>
 		public bool Add(PAttributeUniqItem uniqItem) {
-			bool added = Contains(uniqItem);
-			if (!added) {
+			bool present = Contains(uniqItem);
+			if (!present) {
 				uniqItemList.Add(uniqItem);
 				uniqItem.SetUniq(uniq);
 			}
-			return !added;
+			return !present;
 		}
 
 		public void Remove(PAttribute attribute) {
@@ -139,12 +139,12 @@ namespace PortretDatabaseStructure {
 		/// the key.
 		/// </summary>
 		public bool Add(PLinkUniqItem uniqItem) {
-			bool added = Contains(uniqItem);
-			if (!added) {
+			bool present = Contains(uniqItem);
+			if (!present) {
 				uniqItemList.Add(uniqItem);
 				uniqItem.SetUniq(uniq);
 			}
-			return !added;
+			return !present;
 		}
 
 		public void Remove(PLink link) {
