@@ -126,7 +126,7 @@ namespace PortretDatabaseStructure {
 
 	#endregion
 
-	#region PStringAttribute
+	#region PStringWithSizeAttribute
 
 	public class PStringWithSizeAttribute : PStringAttribute {
 		public const int DefaultSize = 300;

@@ -1,5 +1,5 @@
 namespace PortretDatabaseStructure {
-	#region IPAttributeHandler
+	#region PAttributeHandler
 
 	/// <summary>
 	/// There is one overload per concrete attribute type; adding an attribute type means adding an
