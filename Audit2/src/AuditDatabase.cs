@@ -81,10 +81,10 @@ namespace Audit2
 
                     while (reader.Read())
                     {
-                        // COMM, with backslashes stripped, is passed first and NAME second, while
-                        // the constructor takes objectName then tableName.
-                        String tableName = reader.GetString(columnCOMMIndex);
-                        String objectName = reader.GetString(columnNAMEIndex);
+                        // COMM, with backslashes stripped, is the object's name and NAME its
+                        // table's name.
+                        String objectName = reader.GetString(columnCOMMIndex);
+                        String tableName = reader.GetString(columnNAMEIndex);
                         OracleString SEL = reader.GetOracleString(columnSELIndex);
                         OracleString INS = reader.GetOracleString(columnINSIndex);
                         OracleString UPD = reader.GetOracleString(columnUPDIndex);
@@ -93,8 +93,8 @@ namespace Audit2
                         // Only an exact "A/A" counts as audited, so "A/-", "S/S" or any other
                         // value reads as false.
                         AuditObjectSettings objectSettings = new AuditObjectSettings(
-                            tableName,
                             objectName,
+                            tableName,
                             !SEL.IsNull && SEL.Value.Equals("A/A"),
                             !INS.IsNull && INS.Value.Equals("A/A"),
                             !UPD.IsNull && UPD.Value.Equals("A/A"),
