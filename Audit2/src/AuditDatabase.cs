@@ -30,16 +30,16 @@ namespace Audit2
                 // Only the schema owner may proceed; a failing query is treated the same as a
                 // non-owner, so both end in the same exception.
                 comm.CommandText = "select decode(user, GET_OWNER, 1, 0) from DUAL";
-                Boolean commandResult = false;
+                Boolean isOwner = false;
                 try
                 {
-                    commandResult = Convert.ToInt32(comm.ExecuteScalar()) > 0;
+                    isOwner = Convert.ToInt32(comm.ExecuteScalar()) > 0;
                 }
                 catch (OracleException)
                 {
-                    commandResult = false;
+                    isOwner = false;
                 }
-                if (!commandResult)
+                if (!isOwner)
                 {
                     throw new Exception(Resources.OracleConnectionError_UserIsNotOwner);
                 }
