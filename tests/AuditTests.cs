@@ -10,7 +10,7 @@ namespace BackEnd.Tests
 {
     /// <summary>
     /// Audit2's two jobs against the stand-in that stubs/setup.sh starts, driven as MainForm
-    /// drives them: J1 the instance's audit level as SYSTEM, J2 the audit options of the sample
+    /// drives them: the instance's audit level as SYSTEM, and the audit options of the sample
     /// owner PORTRET's objects. Each test sets the state it starts from.
     /// </summary>
     public class AuditTests
