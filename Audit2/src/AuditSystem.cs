@@ -52,8 +52,7 @@ namespace Audit2
                 var val = command.ExecuteScalar();
                 if (val != null && val != DBNull.Value)
                 {
-                    var str = (string) val;
-                    switch (str.ToUpper())
+                    switch (((string) val).ToUpper())
                     {
                         case "NONE":
                             state = AuditSystemState.Off;
