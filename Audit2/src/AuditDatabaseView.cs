@@ -81,21 +81,19 @@ namespace Audit2
                 auditDataGridView.Rows.Clear(); // all rows will be deleted
 
                 // add all rows
-                object[] rowValues;
                 foreach (AuditObjectSettings objSettings in value.ObjectSettingsList)
                 {
                     // Rows.Add fills cells by position, so this array must follow the column order
                     // set in InitializeComponent: object name, table name, then select, insert,
                     // update, delete.
-                    rowValues = new object[] {
+                    auditDataGridView.Rows.Add(new object[] {
                         objSettings.ObjectName,
                         objSettings.TableName,
                         objSettings.SELECT,
                         objSettings.INSERT,
                         objSettings.UPDATE,
                         objSettings.DELETE
-                    };
-                    auditDataGridView.Rows.Add(rowValues);
+                    });
                 }
             }
         }
