@@ -1077,7 +1077,7 @@ namespace PortretFirebirdLibrary
                 // VARCHAR length is capped at 32765. The data column uses the same cap (see
                 // CreateTableAttributeHandler), so the catalog and the real column agree. For
                 // example, size 40000 is stored as 32765.
-                fbCommand.Parameters["@ASIZE"].Value = (attribute.Size <= 32765 ? attribute.Size : 32765);
+                fbCommand.Parameters["@ASIZE"].Value = (attribute.Size <= FdbConsts.VarcharMaxLength ? attribute.Size : FdbConsts.VarcharMaxLength);
                 fbCommand.Parameters["@APRECISION"].Value = 0;
                 fbCommand.Parameters["@NULLABLE"].Value = attribute.Nullable ? "Y" : "N";
                 fbCommand.Parameters["@MULTIGROUP"].Value = attribute.Multigroup ? "Y" : "N";
@@ -1108,7 +1108,7 @@ namespace PortretFirebirdLibrary
                 fbCommand.Parameters["@O_NAME"].Value = fbObjectSysName;
                 fbCommand.Parameters["@COMM"].Value = attribute.Name;
                 fbCommand.Parameters["@ATYPE"].Value = "VARCHAR";
-                fbCommand.Parameters["@ASIZE"].Value = (attribute.Size <= 32765 ? attribute.Size : 32765);
+                fbCommand.Parameters["@ASIZE"].Value = (attribute.Size <= FdbConsts.VarcharMaxLength ? attribute.Size : FdbConsts.VarcharMaxLength);
                 fbCommand.Parameters["@APRECISION"].Value = 0;
                 fbCommand.Parameters["@NULLABLE"].Value = attribute.Nullable ? "Y" : "N";
                 fbCommand.Parameters["@MULTIGROUP"].Value = attribute.Multigroup ? "Y" : "N";
@@ -1167,8 +1167,8 @@ namespace PortretFirebirdLibrary
                 // Numeric size is capped at 18 digits. When the size is cut, the scale is reduced
                 // by the same number of digits and clamped at zero. For example, size 20 with
                 // precision 5 becomes 18 and 3, and size 30 with precision 5 becomes 18 and 0.
-                fbCommand.Parameters["@ASIZE"].Value = (attribute.Size > 18 ? 18 : attribute.Size);
-                fbCommand.Parameters["@APRECISION"].Value = (attribute.Size <= 18 ? attribute.Precision : Math.Max(0, attribute.Precision - (attribute.Size - 18)));
+                fbCommand.Parameters["@ASIZE"].Value = (attribute.Size > FdbConsts.NumericMaxLength ? FdbConsts.NumericMaxLength : attribute.Size);
+                fbCommand.Parameters["@APRECISION"].Value = (attribute.Size <= FdbConsts.NumericMaxLength ? attribute.Precision : Math.Max(0, attribute.Precision - (attribute.Size - FdbConsts.NumericMaxLength)));
                 fbCommand.Parameters["@NULLABLE"].Value = attribute.Nullable ? "Y" : "N";
                 fbCommand.Parameters["@MULTIGROUP"].Value = "N";
                 fbCommand.Parameters["@INLIST"].Value = "N";
@@ -1354,7 +1354,7 @@ namespace PortretFirebirdLibrary
 					defaultStr = " default '" + attribute.DefaultValue.Replace("'", "''") + "'";
 				}
 
-				string size = (attribute.Size <= 32765 ? attribute.Size : 32765).ToString();
+				string size = (attribute.Size <= FdbConsts.VarcharMaxLength ? attribute.Size : FdbConsts.VarcharMaxLength).ToString();
 				string notNull = (attribute.Nullable ? "" : " not null");
 
                 createTableSqlSB.Append(fbAttribute.SysName + " varchar(" + size + ")" + defaultStr + notNull + ", ");
@@ -1370,7 +1370,7 @@ namespace PortretFirebirdLibrary
 					defaultStr = " default '" + attribute.DefaultValue.Replace("'", "''") + "'";
 				}
 
-				string size = (attribute.Size <= 32765 ? attribute.Size : 32765).ToString();
+				string size = (attribute.Size <= FdbConsts.VarcharMaxLength ? attribute.Size : FdbConsts.VarcharMaxLength).ToString();
 				string notNull = (attribute.Nullable ? "" : " not null");
 
                 createTableSqlSB.Append(fbAttribute.SysName + " varchar(" + size + ")" + defaultStr + notNull + ", ");
@@ -1386,11 +1386,11 @@ namespace PortretFirebirdLibrary
 					defaultStr = " default " + attribute.DefaultValue.Value;
 				}
 
-				string size = (attribute.Size > 18 ? 18 : attribute.Size).ToString();
+				string size = (attribute.Size > FdbConsts.NumericMaxLength ? FdbConsts.NumericMaxLength : attribute.Size).ToString();
 				// Uses the same size and scale clamping as the catalog row in
 				// FbCommandAttributeParamsHandler, so the catalog and the column definition match.
 				// For example, numeric(20,5) becomes numeric(18,3).
-				string precision = (attribute.Size <= 18 ? attribute.Precision : Math.Max(0, attribute.Precision - (attribute.Size - 18))).ToString();
+				string precision = (attribute.Size <= FdbConsts.NumericMaxLength ? attribute.Precision : Math.Max(0, attribute.Precision - (attribute.Size - FdbConsts.NumericMaxLength))).ToString();
 				string notNull = (attribute.Nullable ? "" : " not null");
 
                 createTableSqlSB.Append(fbAttribute.SysName + " numeric(" + size + "," + precision + ")" + defaultStr + notNull + ", ");
