@@ -237,23 +237,23 @@ namespace PortretFirebirdLibrary
             //Запись результата.
             using (FbDataReader fdr = cmd.ExecuteReader())
             {
-                Int32 idOrdinal = fdr.GetOrdinal("NAME");
+                Int32 nameOrdinal = fdr.GetOrdinal("NAME");
                 Int32 commOrdinal = fdr.GetOrdinal("COMM");
-                Int32 refCOlumnOrdinal = fdr.GetOrdinal("REF_COLUMN");
+                Int32 refColumnOrdinal = fdr.GetOrdinal("REF_COLUMN");
                 Int32 parentOrdinal = fdr.GetOrdinal("PARENT_NAME");
                 Int32 childOrdinal = fdr.GetOrdinal("CHILD_NAME");
                 Int32 delCasOrdinal = fdr.GetOrdinal("DEL_CAS");
 
                 while (fdr.Read())
                 {
-                    String fbLinkSysName = fdr.GetString(idOrdinal);
+                    String fbLinkSysName = fdr.GetString(nameOrdinal);
                     String fbLinkName = fdr.GetString(commOrdinal);
-                    String fbLinkRefColumnName = fdr.GetString(refCOlumnOrdinal);
+                    String fbLinkRefColumnName = fdr.GetString(refColumnOrdinal);
                     String fbParentSysName = fdr.GetString(parentOrdinal);
                     String fbChildSysName = fdr.GetString(childOrdinal);
                     // Only an exact "Y" marks cascade deletion. "y", "N" or any other text gives
                     // false.
-                    Boolean fbIsDeletable = fdr.GetString(delCasOrdinal).Equals("Y");
+                    Boolean fbLinkDelcascade = fdr.GetString(delCasOrdinal).Equals("Y");
 
                     PFirebirdObject fbParentObject = fbSysInfo.FbObjects.GetFbEntityBySysName(fbParentSysName);
                     PFirebirdObject fbChildObject = fbSysInfo.FbObjects.GetFbEntityBySysName(fbChildSysName);
@@ -266,7 +266,7 @@ namespace PortretFirebirdLibrary
                                                                 fbLinkRefColumnName,
                                                                 fbParentObject,
                                                                 fbChildObject,
-                                                                fbIsDeletable));
+                                                                fbLinkDelcascade));
                 }
             }
 
