@@ -1083,7 +1083,7 @@ namespace PortretFirebirdLibrary
                 fbCommand.Parameters["@MULTIGROUP"].Value = attribute.Multigroup ? "Y" : "N";
                 fbCommand.Parameters["@INLIST"].Value = "N";
                 fbCommand.Parameters["@ADEFAULT"].Value = attribute.DefaultValue;
-                fbCommand.Parameters["@PREFORMAT"].Value = SetPreformat(attribute);
+                fbCommand.Parameters["@PREFORMAT"].Value = BuildPreformat(attribute);
                 fbCommand.Parameters["@DICT_ID"].Value = null;
 
                 lastFbAttribute = new PFirebirdAttribute(attribute.Name, attributeSysName);
@@ -1116,7 +1116,7 @@ namespace PortretFirebirdLibrary
                 fbCommand.Parameters["@ADEFAULT"].Value = attribute.DefaultValue;
                 // An in-list dictionary attribute gets no preformat expression. Otherwise the same
                 // trim and case chain as plain sized strings is built.
-                fbCommand.Parameters["@PREFORMAT"].Value = attribute.Inlist ? null : SetPreformat(attribute);
+                fbCommand.Parameters["@PREFORMAT"].Value = attribute.Inlist ? null : BuildPreformat(attribute);
                 fbCommand.Parameters["@DICT_ID"].Value = fbDictionary.Id;
 
                 lastFbAttribute = new PFirebirdAttribute(attribute.Name, attributeSysName);
@@ -1124,11 +1124,11 @@ namespace PortretFirebirdLibrary
 
             /// <summary>
             /// Builds an SQL expression around the placeholder :X by wrapping it once per entry, in
-            /// list order, so the last entry ends up outermost. For example, [PLeftTrim,
-            /// PUppercase] gives upper(trim(leading from :X)). An empty list yields null, and an
+            /// list order, so the last entry ends up outermost. For example, [LTrim,
+            /// Upper] gives upper(trim(leading from :X)). An empty list yields null, and an
             /// unknown enum value throws.
             /// </summary>
-            private string SetPreformat(PStringWithSizeAttribute attribute)
+            private string BuildPreformat(PStringWithSizeAttribute attribute)
             {
                 string preformatStr = attribute.PreformatList.Count > 0 ? ":X" : null;
 
