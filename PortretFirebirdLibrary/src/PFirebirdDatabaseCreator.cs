@@ -802,7 +802,7 @@ namespace PortretFirebirdLibrary
 
                 #endregion
 
-                #region Create indces
+                #region Create indices
 
                 for (int j = 0; j < databaseStructure.Links.Count; j++)
                 {
