@@ -159,8 +159,7 @@ namespace PortretFirebirdLibrary
                         for (int i = 0; i < instance.LinkData.Count; i++)
                         {
                             PLinkData linkData = instance.LinkData[i];
-                            string linkDataName = linkData.Name;
-                            PFirebirdLink fbLink = fbSysInfo.FbLinks.GetFbEntityByName(linkDataName);
+                            PFirebirdLink fbLink = fbSysInfo.FbLinks.GetFbEntityByName(linkData.Name);
                             if (fbLink != null)
                             {
                                 string linkSysName = fbLink.RefColumn;
